@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Generic callbacks for zero to three arguments, shared across scripts.
+/// </summary>
+public delegate void Callback();
+public delegate void Callback<T>(T arg1);
+public delegate void Callback<T,U>(T arg1, U arg2);
+public delegate void Callback<T,U,V>(T arg1, U arg2, V arg3);
+
+public delegate void SetPathCallback( System.Collections.Generic.List<Vector3> wp);
