@@ -31,6 +31,8 @@ namespace UnityEngine
             get { return instance ?? (instance = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null)); }
             set { instance = value; }
         }
+        /// <summary>The renderer's own materials (one here).</summary>
+        public Material[] materials { get { return new[] { material }; } }
     }
     public class MeshRenderer : Renderer { }
 

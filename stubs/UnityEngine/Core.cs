@@ -168,23 +168,7 @@ namespace UnityEngine
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
         /// <summary>Finds an active object by name, or by a path of names "A/B/C" (a leading "/" anchors it at a root).</summary>
-        public static GameObject Find(string name)
-        {
-            string[] parts = name.TrimStart('/').Split('/');
-            foreach (GameObject go in Engine.SceneObjects())
-            {
-                if (go.name != parts[parts.Length - 1] || !go.activeInHierarchy) continue;
-                Transform t = go.transform;
-                bool match = true;
-                for (int i = parts.Length - 2; i >= 0 && match; i--)
-                {
-                    t = t.parent;
-                    match = t != null && t.name == parts[i];
-                }
-                if (match && (!name.StartsWith("/") || t.parent == null)) return go;
-            }
-            return null;
-        }
+        public static GameObject Find(string name) { return Engine.FindPath(name, false); }
         public static GameObject FindWithTag(string tag) { return Engine.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }

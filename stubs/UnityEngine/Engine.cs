@@ -34,6 +34,28 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && !g.isAsset).ToArray(); }
 
+        /// <summary>An object by name or path "A/B/C" (a leading "/" anchors it at a root), inactive ones too if asked.</summary>
+        internal static GameObject FindPath(string path, bool includeInactive)
+        {
+            string[] parts = path.TrimStart('/').Split('/');
+            foreach (GameObject go in SceneObjects())
+            {
+                if (go.name != parts[parts.Length - 1] || !(includeInactive || go.activeInHierarchy)) continue;
+                Transform t = go.transform;
+                bool match = true;
+                for (int i = parts.Length - 2; i >= 0 && match; i--)
+                {
+                    t = t.parent;
+                    match = t != null && t.name == parts[i];
+                }
+                if (match && (!path.StartsWith("/") || t.parent == null)) return go;
+            }
+            return null;
+        }
+
+        /// <summary>The host's lookup: an object by name or path, active or not.</summary>
+        public static GameObject FindAny(string path) { return FindPath(path, true); }
+
         internal static void Register(GameObject go)
         {
             objects.Add(go);
@@ -180,9 +202,11 @@ namespace UnityEngine
         /// <summary>Runs an action on the main loop at the start of the next frame (from any thread).</summary>
         public static void Post(Action action) { posted.Enqueue(action); }
 
-        internal static Type FindType(string name)
+        public static Type FindType(string name)
         {
-            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null);
+            var assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            return assemblies.Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
+                ?? assemblies.Where(a => a.GetName().Name == "UnityEngine").SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name);
         }
 
         static IEnumerable<MonoBehaviour> LiveBehaviours()
@@ -371,6 +395,7 @@ namespace UnityEngine
         /// <summary>Drops every object, prefab, pending call and the clock (tests call it between tests).</summary>
         public static void Reset()
         {
+            NetworkPeer.CloseAll();
             foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             objects.Clear();
             pendingWake.Clear();
