@@ -1,5 +1,6 @@
-// Stand-in for the NGUI widget kit: layout (UIGrid, UIDraggablePanel, UIRoot). The grid places its active
-// children in cells; the draggable panel and the root keep the values the game sets.
+// Stand-in for the NGUI widget kit: layout (UIGrid, UIDraggablePanel, UIDragPanelContents, UIPanel, UIRoot). The
+// grid places its active children in cells; a drag on the panel's contents scrolls the draggable panel; the
+// panel and the root keep the values the game sets.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -50,6 +51,8 @@ public class UIDraggablePanel : MonoBehaviour
 {
     public UIScrollBar horizontalScrollBar;
     public UIScrollBar verticalScrollBar;
+    // The axes the content moves along when dragged (horizontal by default).
+    public Vector3 scale = new Vector3(1f, 0f, 0f);
     // Set when the content changed; the panel goes back to its start on the next LateUpdate.
     public bool repositionClipping;
 
@@ -60,6 +63,24 @@ public class UIDraggablePanel : MonoBehaviour
         if (verticalScrollBar != null) verticalScrollBar.scrollValue = 0f;
     }
 
+    // The content follows a horizontal drag: the horizontal scroll bar goes from 0 to 1 while the part of the
+    // content hidden beyond the panel's clip width (its widgets' extent less the view) passes by; a drag to the
+    // left scrolls on.
+    public void Drag(Vector2 delta)
+    {
+        UIPanel panel = GetComponent<UIPanel>();
+        if (horizontalScrollBar == null || panel == null || scale.x == 0f) return;
+        float min = float.MaxValue, max = float.MinValue;
+        foreach (UIWidget w in GetComponentsInChildren<UIWidget>(true))
+        {
+            float x = w.transform.position.x - transform.position.x, half = w.transform.lossyScale.x / 2f;
+            min = Mathf.Min(min, x - half);
+            max = Mathf.Max(max, x + half);
+        }
+        float hidden = (max - min) / transform.lossyScale.x - panel.clipRange.z;
+        if (hidden > 0f) horizontalScrollBar.scrollValue -= delta.x * scale.x / hidden;
+    }
+
     void LateUpdate()
     {
         if (repositionClipping)
@@ -68,6 +89,23 @@ public class UIDraggablePanel : MonoBehaviour
             ResetPosition();
         }
     }
+}
+
+// Forwards the drags on its object (a collider over a panel's content) to the draggable panel.
+public class UIDragPanelContents : MonoBehaviour
+{
+    public UIDraggablePanel draggablePanel;
+
+    void OnDrag(Vector2 delta)
+    {
+        if (enabled && draggablePanel != null) draggablePanel.Drag(delta);
+    }
+}
+
+// The panel's view: clipRange holds its centre (x, y) and size (z wide, w high).
+public class UIPanel : MonoBehaviour
+{
+    public Vector4 clipRange;
 }
 
 public class UIRoot : MonoBehaviour
