@@ -39,6 +39,8 @@ public class GameMainHandBook : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		// The shown entry's name is static and outlives a scene reload; a new handbook shows no card yet.
+		GameMainHandBookItem.curItemName = string.Empty;
 		
 		thisCamera.gameObject.active = false;
 		thisCamera.enabled = false;

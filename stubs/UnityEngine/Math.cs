@@ -1,4 +1,4 @@
-// Stand-in for the game engine's maths types (Vector2, Vector3, Quaternion, Color, Rect, Mathf,
+// Stand-in for the game engine's maths types (Vector2, Vector3, Vector4, Quaternion, Color, Rect, Mathf,
 // Random): plain value types with the members the game's scripts use.
 using System;
 
@@ -160,6 +160,12 @@ namespace UnityEngine
         public float xMax { get { return x + width; } }
         public float yMax { get { return y + height; } }
         public bool Contains(Vector2 p) { return p.x >= x && p.x < xMax && p.y >= y && p.y < yMax; }
+    }
+
+    public struct Vector4
+    {
+        public float x, y, z, w;
+        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     }
 
     public static class Mathf
