@@ -194,16 +194,16 @@ public class GameTowerIcon : MonoBehaviour
                     if (!powerEffectController.isPlaying)
                     {
                         Vector3 pos = powerEffectController.gameObject.transform.localPosition;
-                        // This computes a y position from getValue but the result is never
-                        // assigned back to the transform, so the effect stays where Play places
-                        // it.
+                        // Puts the effect at the reading's height on the meter (as the arrow's).
                         pos.Set(powerEffectController.gameObject.transform.localPosition.x, getValue * 305.6454f - 156.8444f, powerEffectController.gameObject.transform.localPosition.z);
+                        powerEffectController.gameObject.transform.localPosition = pos;
                         powerEffectController.Play(gameObject.transform.position);
                     }
                     else
                     {
                         Vector3 pos = powerEffectController.gameObject.transform.localPosition;
                         pos.Set(powerEffectController.gameObject.transform.localPosition.x, getValue * 305.6454f - 156.8444f, powerEffectController.gameObject.transform.localPosition.z);
+                        powerEffectController.gameObject.transform.localPosition = pos;
                     }
 
                     // Charging only advances on frames where the reading is at or above the

@@ -17,6 +17,7 @@ namespace Host
         public static void Start(string scene)
         {
             Engine.LoadScene = Load;
+            Engine.LoadedLevel = scene;
             Engine.Build(() =>
             {
                 ManagerPrefabs();
