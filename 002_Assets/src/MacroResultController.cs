@@ -539,7 +539,7 @@ public class MacroResultController : MonoBehaviour {
                 Vector3 _vec3;
                 _vec3 = new Vector3();
                 _vec3.x = leftBottomtPos.x + xInterval * count;
-                _vec3.y = leftBottomtPos.y + yInterval * logData.att;
+                _vec3.y = leftBottomtPos.y + yInterval * logData.med;
                 _vec3.z = bottomLeftPos.transform.position.z;
                 _vec3array.Add(_vec3);
                 count++;

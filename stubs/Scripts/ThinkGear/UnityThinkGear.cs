@@ -18,6 +18,7 @@ public class UnityThinkGear
     public const float ReadingSeconds = 1f;
 
     static UnityThinkGear instance;
+    GameObject boundManager;
 
     Headset headset1 = new Headset("1", "THINKGEAR_HEADSET1", "connected", "disconnected", "not found");
     Headset headset2 = new Headset("2", "THINKGEAR_HEADSET2", "STATE_CONNECTED", "STATE_DISCONNECTED", "STATE_NOT_FOUND");
@@ -31,14 +32,14 @@ public class UnityThinkGear
 
     public void connectWithRaw1()
     {
-        headset1.Connect();
         Listen();
+        headset1.Connect();
     }
 
     public void connectWithRaw2()
     {
-        headset2.Connect();
         Listen();
+        headset2.Connect();
     }
 
     public void disconnect1()
@@ -46,9 +47,17 @@ public class UnityThinkGear
         headset1.Stop();
     }
 
-    // Engine.Reset drops the frame listeners, so every connect makes sure of this one.
+    // Engine.Reset drops the frame listeners, so every connect makes sure of this one. A new manager
+    // (a new engine run: the old one is destroyed) starts both headsets afresh.
     void Listen()
     {
+        GameObject manager = GameObject.Find("ThinkGearManager");
+        if (manager != null && manager != boundManager)
+        {
+            headset1.Stop();
+            headset2.Stop();
+            boundManager = manager;
+        }
         Engine.Frame -= Tick;
         Engine.Frame += Tick;
     }
