@@ -334,7 +334,7 @@ public class ParentMenu1 : MonoBehaviour
         string value02 = "0";
 
         // With only one day there is nothing to compare, so the "down" sprites and texts are
-        // shown. lbTrend[0] always uses the attention title in this case.
+        // shown, under the title of the mode being viewed.
         if (lengthPoint == 1)
         {
             if (attStatus)
@@ -348,7 +348,7 @@ public class ParentMenu1 : MonoBehaviour
                 bgTrend[2].spriteName = "down2";
             }
 
-            lbTrend[0].text = Localization.instance.Get("parentTrendAtt");
+            lbTrend[0].text = Localization.instance.Get(attStatus ? "parentTrendAtt" : "parentTrendMed");
             lbTrend[1].text = Localization.instance.Get("parentTrendLabel03");
             lbTrend[2].text = Localization.instance.Get("parentTrendLabel05");
         }

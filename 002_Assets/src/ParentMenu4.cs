@@ -108,6 +108,8 @@ public class ParentMenu4 : MonoBehaviour
 
     public void OnStartMenu4()
     {
+        // The marker lines of an earlier visit go before the chart is drawn again.
+        DeleteDrawLine();
         StartCoroutine(DownTxt());
     }
     /// <summary>
