@@ -142,6 +142,7 @@ public class ThinkgearCloudClient : MonoBehaviour,ThinkgearCloudInterface {
 	private void GameStart()
 	{
 		ThinkGearManager.ShowPlayerProgressBar(ThinkGearUIProgressBar.ShowType.ATT);
+		ThinkGearManager.SetCurrentMacroXP_TYPE(MacroXp.MacroXp_TYPE.AttMode);
 		ThinkGearManager.StartLog(1);
 		
 		buttonStart.SetActiveRecursively(false);

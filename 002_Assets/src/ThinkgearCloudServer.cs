@@ -187,6 +187,7 @@ public class ThinkgearCloudServer : MonoBehaviour,ThinkgearCloudInterface {
 		}
 		
 		userIdTable.Add(name,id);
+		((ThinkgearUser)userTable[id]).name=name;
 		
 		((ThinkgearUser)userTable[id]).uiController.labelName.text=name;
 		
