@@ -15,7 +15,6 @@ using System.Xml.Serialization;
 using System.IO;
 using UnityEngine;
 using Assets;
-using CalviLio;
 
 public class DrateRioController : MonoBehaviour
 {
@@ -102,7 +101,7 @@ public class DrateRioController : MonoBehaviour
     {
     }
 
-    public void DrateRioPostGameLog(List<CalviLio.MacroLogDetails> logDetails)
+    public void DrateRioPostGameLog(List<MacroXp.MacroLogDetails> logDetails)
     {
     }
 

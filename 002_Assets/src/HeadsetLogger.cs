@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Uniduino;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;

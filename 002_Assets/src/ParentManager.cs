@@ -88,10 +88,11 @@ public class ParentManager : MonoBehaviour
             return;
         }
         ParentXMLControl.PlayerData.PlayerDataXML_Parent xml = playerData.GetData();
+        // The date field holds only this player's stored days: it is cleared first, so a second
+        // call (or another profile's file) does not add the days again.
+        date.Clear();
         if (xml.date != null)
         {
-            // Stored days are appended to the date field, which is never cleared. A second call in
-            // the same component copies the stored days again, so the list grows with duplicates.
             for (int i = 0; i < xml.date.Length; i++)
             {
                 date.Add(xml.date[i]);
@@ -111,8 +112,8 @@ public class ParentManager : MonoBehaviour
                             // A second session on the same day averages with the stored value
                             // instead of replacing it. For example, stored 60 and new 40 give 50,
                             // and a third session of 80 gives 65, so later sessions weigh more.
-                            date[date.Count - 1].attValue = (date[date.Count - 1].attValue + (float)attEff) / 2;
-                            date[date.Count - 1].medValue = (date[date.Count - 1].medValue + (float)medEff) / 2;
+                            date[date.Count - 1].attValue = (int)((date[date.Count - 1].attValue + (float)attEff) / 2);
+                            date[date.Count - 1].medValue = (int)((date[date.Count - 1].medValue + (float)medEff) / 2);
 
                             xml.attEff = attEff;
                             xml.medEff = medEff;

@@ -76,7 +76,7 @@ public class ThinkGearUI : MonoBehaviour
         headsetProgressBar2 = progressBarLeft;
         headsetProgressBar2.currentPlayerIndex = ThinkGearUIProgressBar.PlayerProgressBarIndex.PLAYER2;
         //show mapping according to game type
-        if (thinkGearManager.myGameType == ThinkGearManager.GameMode.Solo)
+        if (thinkGearManager.myGameType == ThinkGearManager.GameMode.SinglePlayer)
         {
             // Solo keeps only the right-hand widgets; the pairing panel and connect button are
             // removed and player 1 is bound straight to headset 1.
@@ -297,7 +297,7 @@ public class ThinkGearUI : MonoBehaviour
                     }
                 }
             }
-            else if (thinkGearManager.myGameType == ThinkGearManager.GameMode.Solo)
+            else if (thinkGearManager.myGameType == ThinkGearManager.GameMode.SinglePlayer)
             {
                 if (bMappingPlayers && thinkGearManager.IsHeadsetConnected())
                 {
@@ -344,7 +344,7 @@ public class ThinkGearUI : MonoBehaviour
                 normalWaveTimeGapCount = 0;
                 StopCheckingWornIncorrect();
                 // mapping palyer data
-                if (bMappingPlayers || thinkGearManager.myGameType == ThinkGearManager.GameMode.Solo)
+                if (bMappingPlayers || thinkGearManager.myGameType == ThinkGearManager.GameMode.SinglePlayer)
                 {
                     // bIsMappinged1 ensures headset 1 claims a slot only once per pairing session.
                     if (!bIsMappinged1)
