@@ -124,6 +124,9 @@ public class GameSceneTests
     {
         Play.Start("game");
         Play.Wait(0.1f);
+        Assert.False(Play.Find("GameWinLast").activeSelf);
+        Play.Do("send GameControl GameOver true");
+        Play.Wait(0.1f);
         UITexture page = Play.Get<UITexture>("GameWinLast/Page");
         Assert.Equal("win01", page.mainTexture.name);
         Play.Do("click ButtonNext");

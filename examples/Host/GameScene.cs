@@ -35,7 +35,7 @@ namespace Host
             else Tutorial04(root);
             Kit.Label("LabelReady", root, "Charge your towers: the game starts soon").gameObject.AddComponent<AutoDestoryObj>();
             TowerCard(root, BuildTowers[level % BuildTowers.Length]);
-            WinLast(root);
+            WinLast(root, ui);
 
             if (ThinkGearManager.instance == null)
                 Object.Instantiate(Resources.Load("ThinkgearManager"), new Vector3(9999, 9999, 0), Quaternion.identity);
@@ -125,10 +125,11 @@ namespace Host
             card.labelSkill = Kit.Label("Skill", go);
         }
 
-        /// <summary>The victory pages: three placeholder pages with their clips, and the button that turns them.</summary>
-        static void WinLast(GameObject root)
+        /// <summary>The victory pages (the in-game UI opens them on a won game): three placeholder pages with their clips, and the button that turns them.</summary>
+        static void WinLast(GameObject root, UInGUI ui)
         {
-            GameWinLast win = Kit.Add<GameWinLast>("GameWinLast", root);
+            GameWinLast win = Kit.Add<GameWinLast>("GameWinLast", root, false);
+            ui.winPanel = win.gameObject;
             win.winTexture = Kit.Add<UITexture>("Page", win.gameObject);
             win.win01 = Kit.Art("win01");
             win.win02 = Kit.Art("win02");

@@ -3,7 +3,7 @@
 // StartPower, the headset bar showing attention or, for MM and SS, meditation) and raises
 // delegateIntoPowerModel(button index); the help button raises delegateOnhelp; GameStart counts down the
 // given seconds at the given game speed, then starts the game and raises delegateOnGameStart;
-// ShowArrow/DisableArrow place and hide the power-line arrow on the meter.
+// ShowArrow/DisableArrow place and hide the power-line arrow on the meter; a won game opens the victory pages.
 using UnityEngine;
 
 public class UInGUI : MonoBehaviour
@@ -19,6 +19,8 @@ public class UInGUI : MonoBehaviour
     public string[] towerNames = new string[0];
     public GameObject helpButton;
     public GameObject powerArrow;
+    // The victory pages, opened when the game is won.
+    public GameObject winPanel;
 
     [HideInInspector]
     public GameTowerIcon currentTower;
@@ -101,6 +103,8 @@ public class UInGUI : MonoBehaviour
     {
         currentTower = null;
         DisableArrow();
+        if (isWin && winPanel != null)
+            winPanel.SetActive(true);
     }
 
     public void ShowArrow(float y)
