@@ -8,13 +8,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public int cullingMask = -1;
         public float depth;
-        public float orthographicSize = 1;
-        public bool orthographic = true;
-        public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
     }
 
     public class Collider : Behaviour { }
@@ -24,11 +18,10 @@ namespace UnityEngine
     public class Renderer : Behaviour
     {
         Material instance;
-        public Material sharedMaterial;
-        /// <summary>The renderer's own copy of its material, made on first use.</summary>
+        /// <summary>The renderer's own material, made on first use.</summary>
         public Material material
         {
-            get { return instance ?? (instance = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null)); }
+            get { return instance ?? (instance = new Material((Shader)null)); }
             set { instance = value; }
         }
         /// <summary>The renderer's own materials (one here).</summary>
@@ -46,9 +39,7 @@ namespace UnityEngine
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         public Shader shader;
         public Texture mainTexture;
-        public Color color = Color.white;
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
         public Vector2 GetTextureOffset(string propertyName) { offsets.TryGetValue(propertyName, out Vector2 v); return v; }
@@ -64,30 +55,16 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1;
-        public bool loop, mute;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; Debug.Log("sound " + (clip != null ? clip.name : name)); }
+        public void Play() { isPlaying = true; Debug.Log("sound " + name); }
         public void Stop() { isPlaying = false; }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { Debug.Log("sound " + (clip != null ? clip.name : "(none)")); }
     }
 
     public class AnimationClip : Object { }
-    public class Animation : Behaviour
-    {
-        public AnimationClip clip;
-        public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = clip != null; return isPlaying; }
-        public void Stop() { isPlaying = false; }
-    }
+    public class Animation : Behaviour { }
 
-    public struct LayerMask
-    {
-        public int value;
-        public static implicit operator int(LayerMask mask) { return mask.value; }
-        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
-    }
+    public struct LayerMask { }
 
     /// <summary>A particle system lives for its duration from its creation (for ever when looping).</summary>
     public class ParticleSystem : Component
@@ -107,8 +84,7 @@ namespace UnityEngine
     public struct Particle
     {
         public Vector3 position, velocity;
-        public float energy, startEnergy;
-        public Color color;
+        public float energy;
     }
 
     /// <summary>Emitted particles live for maxEnergy seconds; reading particles gives a copy.</summary>
@@ -117,15 +93,14 @@ namespace UnityEngine
         List<Particle> live = new List<Particle>();
         float lastAged;
         public bool emit;
-        public float minEnergy = 1, maxEnergy = 1;
+        public float maxEnergy = 1;
 
         public void Emit(int count)
         {
             Age();
             for (int i = 0; i < count; i++)
-                live.Add(new Particle { position = transform.position, energy = maxEnergy, startEnergy = maxEnergy, color = Color.white });
+                live.Add(new Particle { position = transform.position, energy = maxEnergy });
         }
-        public int particleCount { get { Age(); return live.Count; } }
         public Particle[] particles
         {
             get { Age(); return live.ToArray(); }
@@ -144,12 +119,10 @@ namespace UnityEngine
             }
             live.RemoveAll(p => p.energy <= 0);
         }
-        public void ClearParticles() { live.Clear(); }
     }
 
     public class ParticleAnimator : Component
     {
         public Color[] colorAnimation = { Color.white, Color.white, Color.white, Color.white, Color.white };
-        public bool autodestruct;
     }
 }

@@ -16,14 +16,14 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<GameObject> pendingWake = new List<GameObject>();
         static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
-        static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> destroyQueue = new List<Object>();
         static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static int building;
         static string pendingLevel;
 
-        class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour target; public string method; public float at; }
 
         /// <summary>Raised once a frame on the main loop, before the behaviours' Update.</summary>
         public static event Action Frame;
@@ -98,8 +98,8 @@ namespace UnityEngine
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed)
                 {
-                    if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null, false); }
-                    if (mb.enabled && !mb.enabledCalled && go.activeInHierarchy && !mb.destroyed) { mb.enabledCalled = true; Call(mb, "OnEnable", null, false); }
+                    if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null); }
+                    if (mb.enabled && !mb.enabledCalled && go.activeInHierarchy && !mb.destroyed) { mb.enabledCalled = true; Call(mb, "OnEnable", null); }
                 }
         }
 
@@ -107,7 +107,7 @@ namespace UnityEngine
         {
             if (!mb.enabledCalled) return;
             mb.enabledCalled = false;
-            Call(mb, "OnDisable", null, false);
+            Call(mb, "OnDisable", null);
         }
 
         internal static void ComponentAdded(Component c)
@@ -153,7 +153,7 @@ namespace UnityEngine
         internal static void EnabledChanged(Behaviour b)
         {
             if (!(b is MonoBehaviour mb) || !mb.awoken || building > 0 || !b.gameObject.activeInHierarchy) return;
-            if (b.enabled) { mb.enabledCalled = true; Call(mb, "OnEnable", null, false); }
+            if (b.enabled) { mb.enabledCalled = true; Call(mb, "OnEnable", null); }
             else Disable(mb);
         }
 
@@ -168,7 +168,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a method by name as SendMessage does; a coroutine method starts as a coroutine.</summary>
-        internal static bool Call(Component target, string name, object[] args, bool hasArg)
+        internal static bool Call(Component target, string name, object[] args)
         {
             MethodInfo m = FindMethod(target.GetType(), name);
             if (m == null) return false;
@@ -188,15 +188,6 @@ namespace UnityEngine
             if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(type))
                 return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
             return value;
-        }
-
-        /// <summary>Calls that method on every component of every active object that has it.</summary>
-        public static void SendToAll(string method, params object[] args)
-        {
-            foreach (GameObject go in SceneObjects())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components.ToArray())
-                        if (c is MonoBehaviour && !c.destroyed) Call(c, method, args, args.Length > 0);
         }
 
         /// <summary>Runs an action on the main loop at the start of the next frame (from any thread).</summary>
@@ -222,25 +213,23 @@ namespace UnityEngine
             while (posted.TryDequeue(out Action a)) Run(a);
             Run(() => Frame?.Invoke());
             foreach (MonoBehaviour mb in LiveBehaviours())
-                if (mb.enabled && !mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start", null, false); }
-            foreach (MonoBehaviour mb in LiveBehaviours()) if (mb.started && mb.enabled && Alive(mb)) Call(mb, "Update", null, false);
+                if (mb.enabled && !mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start", null); }
+            foreach (MonoBehaviour mb in LiveBehaviours()) if (mb.started && mb.enabled && Alive(mb)) Call(mb, "Update", null);
             foreach (MonoBehaviour mb in LiveBehaviours())
                 foreach (Coroutine co in mb.coroutines.ToArray()) if (Alive(mb)) Run(co.Advance);
             foreach (MonoBehaviour mb in LiveBehaviours()) mb.coroutines.RemoveAll(c => c.done);
             foreach (Invocation inv in invokes.Where(i => i.at <= Time.time).ToArray())
             {
-                if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, 0.0001f); else invokes.Remove(inv);
-                if (Alive(inv.target)) Call(inv.target, inv.method, null, false);
+                invokes.Remove(inv);
+                if (Alive(inv.target)) Call(inv.target, inv.method, null);
             }
-            foreach (MonoBehaviour mb in LiveBehaviours()) if (mb.started && mb.enabled && Alive(mb)) Call(mb, "LateUpdate", null, false);
+            foreach (MonoBehaviour mb in LiveBehaviours()) if (mb.started && mb.enabled && Alive(mb)) Call(mb, "LateUpdate", null);
             GUI.BeginFrame();
-            foreach (MonoBehaviour mb in LiveBehaviours()) if (mb.started && mb.enabled && Alive(mb)) Call(mb, "OnGUI", null, false);
+            foreach (MonoBehaviour mb in LiveBehaviours()) if (mb.started && mb.enabled && Alive(mb)) Call(mb, "OnGUI", null);
             GUI.EndFrame();
-            foreach (var d in destroyQueue.Where(d => d.Value <= Time.time).ToArray())
-            {
-                destroyQueue.Remove(d);
-                DestroyNow(d.Key);
-            }
+            Object[] due = destroyQueue.ToArray();
+            destroyQueue.Clear();
+            foreach (Object o in due) DestroyNow(o);
             Input.Clear();
             if (pendingLevel != null)
             {
@@ -262,23 +251,13 @@ namespace UnityEngine
 
         internal static void LoadLevel(string name) { pendingLevel = name; }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
-            invokes.Add(new Invocation { target = target, method = method, at = Time.time + delay, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == target && i.method == method);
+            invokes.Add(new Invocation { target = target, method = method, at = Time.time + delay });
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
-        {
-            destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
-        }
+        /// <summary>Destroy: the object goes at the end of the frame.</summary>
+        internal static void QueueDestroy(Object obj) { destroyQueue.Add(obj); }
 
         internal static void DestroyNow(Object obj)
         {
@@ -307,8 +286,8 @@ namespace UnityEngine
             {
                 Disable(mb);
                 mb.StopAllCoroutines();
-                CancelInvoke(mb, null);
-                if (mb.awoken) Call(mb, "OnDestroy", null, false);
+                invokes.RemoveAll(i => i.target == mb);
+                if (mb.awoken) Call(mb, "OnDestroy", null);
             }
             c.destroyed = true;
         }
@@ -334,7 +313,7 @@ namespace UnityEngine
 
         static GameObject CloneObject(GameObject source, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(source.name) { layer = source.layer, tag = source.tag };
+            var copy = new GameObject(source.name) { layer = source.layer };
             copy.activeSelfFlag = source.activeSelfFlag;
             map[source] = copy;
             map[source.transform] = copy.transform;

@@ -15,8 +15,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForEndOfFrame : YieldInstruction { }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
@@ -65,18 +63,14 @@ namespace UnityEngine
     {
         internal bool awoken, started, enabledCalled;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             var method = Engine.FindMethod(GetType(), methodName);
             if (method == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            var routine = (IEnumerator)method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
-            return StartCoroutine(routine, methodName);
+            return StartCoroutine((IEnumerator)method.Invoke(this, null), methodName);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         Coroutine StartCoroutine(IEnumerator routine, string methodName)
         {
             var co = new Coroutine(this, routine, methodName);
@@ -88,14 +82,9 @@ namespace UnityEngine
         {
             foreach (Coroutine co in coroutines) if (co.methodName == methodName) co.done = true;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine co in coroutines) co.done = true; }
+        internal void StopAllCoroutines() { foreach (Coroutine co in coroutines) co.done = true; }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 
         public static void print(object message) { Debug.Log(message); }
     }

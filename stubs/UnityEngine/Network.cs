@@ -24,7 +24,7 @@ namespace UnityEngine
 
     public enum NetworkConnectionError { NoError, ConnectionFailed, TooManyConnectedPlayers, CreateSocketOrThreadFailure, NATTargetNotConnected }
 
-    public enum RPCMode { Server, Others, All }
+    public enum RPCMode { Server }
 
     /// <summary>Marks a method that other peers may call through NetworkView.RPC.</summary>
     [AttributeUsage(AttributeTargets.Method)]
@@ -276,14 +276,14 @@ namespace UnityEngine
                 case "FULL":
                     Failed(conn, NetworkConnectionError.TooManyConnectedPlayers);
                     break;
-                case "RPC": // RPC mode target sender(4 fields) name args...
+                case "RPC": // RPC mode(S: the server, P: one player) target sender(4 fields) name args...
                     NetworkPlayer sender = peerType == NetworkPeerType.Server ? conn.player : ParsePlayer(f, 3);
                     object[] args = f.Skip(8).Select(ParseArg).ToArray();
                     string mode = f[1];
                     int target = int.Parse(f[2], CultureInfo.InvariantCulture);
-                    if (peerType == NetworkPeerType.Server && mode != "S")
+                    if (peerType == NetworkPeerType.Server && mode == "P")
                         foreach (Connection c in clients.ToArray())
-                            if (c != conn && (mode != "P" || c.player.index == target)) c.Write(RpcLine(mode, target, sender, f[7], args));
+                            if (c != conn && c.player.index == target) c.Write(RpcLine(mode, target, sender, f[7], args));
                     if (peerType != NetworkPeerType.Server || mode != "P" || target == 0) Invoke(f[7], args, sender);
                     break;
             }
@@ -337,24 +337,23 @@ namespace UnityEngine
             peerType = NetworkPeerType.Disconnected;
         }
 
-        /// <summary>Sends a call in one of the modes, or to one player when mode is null.</summary>
+        /// <summary>Sends a call to the server (mode Server), or to one player when mode is null.</summary>
         internal void Send(string name, RPCMode? mode, NetworkPlayer? target, object[] args)
         {
             bool isServer = peerType == NetworkPeerType.Server;
             bool connected = isServer || peerType == NetworkPeerType.Client;
-            bool local = mode == RPCMode.All || (mode == RPCMode.Server && isServer)
-                || (target.HasValue && target.Value.index == player.index && connected);
-            string code = mode == RPCMode.Server ? "S" : mode == RPCMode.Others ? "O" : mode == RPCMode.All ? "A" : "P";
+            bool local = (mode == RPCMode.Server && isServer) || (target.HasValue && target.Value.index == player.index && connected);
+            string code = mode == RPCMode.Server ? "S" : "P";
             int to = target.HasValue ? target.Value.index : -1;
             if (!connected)
                 Debug.LogError("Can't send RPC function since no connection was started");
             else if (isServer)
             {
                 foreach (Connection c in clients.ToArray())
-                    if (mode == RPCMode.Others || mode == RPCMode.All || (!mode.HasValue && c.player.index == to))
+                    if (!mode.HasValue && c.player.index == to)
                         c.Write(RpcLine(code, to, player, name, args));
             }
-            else if (!local || mode == RPCMode.All)
+            else if (!local)
                 server.Write(RpcLine(code, to, player, name, args));
             if (local) Invoke(name, args, player);
         }
@@ -383,9 +382,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sends one of the engine's network callbacks to every active object (as Engine.SendToAll),
-        /// with this peer current; an object whose NetworkView belongs to another peer in this
-        /// process is that peer's and is left out.
+        /// Sends one of the engine's network callbacks to every active object, with this peer current;
+        /// an object whose NetworkView belongs to another peer in this process is that peer's and is left out.
         /// </summary>
         internal void Notify(string method, params object[] args)
         {
@@ -394,7 +392,7 @@ namespace UnityEngine
                 foreach (GameObject go in Engine.SceneObjects())
                     if (go.activeInHierarchy && go.GetComponents<NetworkView>().All(v => v.peer == this))
                         foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-                            if (!mb.destroyed) Engine.Call(mb, method, args, args.Length > 0);
+                            if (!mb.destroyed) Engine.Call(mb, method, args);
             });
         }
 

@@ -41,15 +41,12 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position;
         public TouchPhase phase;
     }
 
@@ -57,8 +54,6 @@ namespace UnityEngine
     {
         /// <summary>The touches of this frame; the host adds one with its touch command.</summary>
         public static Touch[] touches = new Touch[0];
-        public static int touchCount { get { return touches.Length; } }
-        public static Vector3 mousePosition;
         internal static void Clear() { touches = new Touch[0]; }
     }
 
@@ -68,7 +63,6 @@ namespace UnityEngine
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     /// <summary>Preferences kept in prefs.json under the data folder.</summary>
@@ -105,27 +99,17 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Set(key, value); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue)
+        public static string GetString(string key)
         {
-            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
+            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : "";
         }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue)
+        public static int GetInt(string key)
         {
-            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue;
+            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : 0;
         }
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue;
-        }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
-        public static void Save() { }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+    public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
 
     public static class Application
     {
@@ -156,14 +140,14 @@ namespace UnityEngine
     public static class Resources
     {
         /// <summary>The folder holding 002_Assets/Resources (copied beside the program).</summary>
-        public static string Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         /// <summary>A prefab the host registered under that path, else a text file of the Resources folder.</summary>
         public static Object Load(string path)
         {
             Object prefab = Engine.Prefab(path);
             if (prefab != null) return prefab;
-            string file = Path.Combine(Folder, path + ".txt");
+            string file = Path.Combine(folder, path + ".txt");
             if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
             return null;
         }
@@ -172,7 +156,6 @@ namespace UnityEngine
             Object o = Load(path);
             return type.IsInstanceOfType(o) ? o : null;
         }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
         public static void UnloadUnusedAssets() { }
     }
 
@@ -203,7 +186,6 @@ namespace UnityEngine
         }
 
         public static void Label(Rect position, string text) { current.Add("label " + text); }
-        public static bool Button(Rect position, string text) { return Clicked("button", text); }
     }
 
     public static class GUILayout
@@ -214,8 +196,6 @@ namespace UnityEngine
         public static void Space(float pixels) { }
         public static void BeginHorizontal() { }
         public static void EndHorizontal() { }
-        public static void BeginVertical() { }
-        public static void EndVertical() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -227,14 +207,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
     }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
 }

@@ -27,7 +27,6 @@ public class UICheckbox : MonoBehaviour
     public bool startsChecked = true;
     // Checkboxes under the same root form a radio group: checking one unchecks the others.
     public Transform radioButtonRoot;
-    public bool optionCanBeNone;
     public GameObject eventReceiver;
     public string functionName = "OnActivate";
     public OnStateChange onStateChange;
@@ -40,7 +39,7 @@ public class UICheckbox : MonoBehaviour
     public bool isChecked
     {
         get { return mStarted ? mChecked : startsChecked; }
-        set { if (radioButtonRoot == null || value || optionCanBeNone || !mStarted) Set(value); }
+        set { if (radioButtonRoot == null || value || !mStarted) Set(value); }
     }
 
     // The starting state is applied here and reported like any change.
@@ -82,12 +81,10 @@ public class UICheckbox : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-    public enum Direction { Horizontal, Vertical }
     public delegate void OnValueChange(float val);
 
-    // The foreground follows the value: a filled sprite's fill, otherwise its scale along the direction.
+    // The foreground follows the value: a filled sprite's fill, otherwise its width.
     public Transform foreground;
-    public Direction direction = Direction.Horizontal;
     public Vector2 fullSize = Vector2.zero;
     public GameObject eventReceiver;
     public string functionName = "OnSliderChange";
@@ -117,9 +114,7 @@ public class UISlider : MonoBehaviour
             else
             {
                 if (fullSize == Vector2.zero) fullSize = new Vector2(foreground.localScale.x, foreground.localScale.y);
-                foreground.localScale = direction == Direction.Horizontal
-                    ? new Vector3(fullSize.x * value, fullSize.y, foreground.localScale.z)
-                    : new Vector3(fullSize.x, fullSize.y * value, foreground.localScale.z);
+                foreground.localScale = new Vector3(fullSize.x * value, fullSize.y, foreground.localScale.z);
             }
         }
 
@@ -156,15 +151,12 @@ public class UIInput : MonoBehaviour
 // Raises delegates from the messages the object receives.
 public class UIEventListener : MonoBehaviour
 {
-    public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-    public VoidDelegate onClick;
     public BoolDelegate onPress;
     public VectorDelegate onDrag;
 
-    void OnClick() { if (onClick != null) onClick(gameObject); }
     void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
     void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 

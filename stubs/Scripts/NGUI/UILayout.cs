@@ -50,17 +50,13 @@ public class UIGrid : MonoBehaviour
 public class UIDraggablePanel : MonoBehaviour
 {
     public UIScrollBar horizontalScrollBar;
-    public UIScrollBar verticalScrollBar;
-    // The axes the content moves along when dragged (horizontal by default).
-    public Vector3 scale = new Vector3(1f, 0f, 0f);
     // Set when the content changed; the panel goes back to its start on the next LateUpdate.
     public bool repositionClipping;
 
-    // Back to the start of the content: both scroll bars at 0.
+    // Back to the start of the content: the scroll bar at 0.
     public void ResetPosition()
     {
         if (horizontalScrollBar != null) horizontalScrollBar.scrollValue = 0f;
-        if (verticalScrollBar != null) verticalScrollBar.scrollValue = 0f;
     }
 
     // The content follows a horizontal drag: the horizontal scroll bar goes from 0 to 1 while the part of the
@@ -69,7 +65,7 @@ public class UIDraggablePanel : MonoBehaviour
     public void Drag(Vector2 delta)
     {
         UIPanel panel = GetComponent<UIPanel>();
-        if (horizontalScrollBar == null || panel == null || scale.x == 0f) return;
+        if (horizontalScrollBar == null || panel == null) return;
         float min = float.MaxValue, max = float.MinValue;
         foreach (UIWidget w in GetComponentsInChildren<UIWidget>(true))
         {
@@ -78,7 +74,7 @@ public class UIDraggablePanel : MonoBehaviour
             max = Mathf.Max(max, x + half);
         }
         float hidden = (max - min) / transform.lossyScale.x - panel.clipRange.z;
-        if (hidden > 0f) horizontalScrollBar.scrollValue -= delta.x * scale.x / hidden;
+        if (hidden > 0f) horizontalScrollBar.scrollValue -= delta.x / hidden;
     }
 
     void LateUpdate()

@@ -1,22 +1,22 @@
 // Stand-in for the NGUI widget kit: tweens (UITweener, TweenPosition, TweenScale, TweenColor). A tween runs in
-// Update, moving its value from `from` to `to` over `duration` seconds (real time unless ignoreTimeScale is
-// off); Once stops at the end and calls eventReceiver.callWhenFinished, Loop starts over, PingPong turns back.
+// Update, moving its value from `from` to `to` over `duration` seconds of real time (the time scale does not
+// touch it); Once stops at the end and calls eventReceiver.callWhenFinished, PingPong turns back.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public Style style = Style.Once;
     // Kept as set; the ease is linear, which steeper curves leave unchanged.
     public bool steeperCurves = false;
-    public bool ignoreTimeScale = true;
     public float duration = 1f;
     public GameObject eventReceiver;
     public string callWhenFinished;
 
     float mFactor;
-    float mAmountPerDelta = 1f;
+    // 1 forward, -1 on PingPong's way back.
+    float mDirection = 1f;
     float mLastRealTime;
     bool mTimeStarted;
 
@@ -36,25 +36,20 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        float delta = ignoreTimeScale ? RealTimeDelta() : Time.deltaTime;
-        mFactor += mAmountPerDelta * delta;
+        mFactor += mDirection * (duration > 0f ? 1f / duration : 1000f) * RealTimeDelta();
 
-        if (style == Style.Loop)
-        {
-            if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-        }
-        else if (style == Style.PingPong)
+        if (style == Style.PingPong)
         {
             if (mFactor > 1f)
             {
                 mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
-                mAmountPerDelta = -mAmountPerDelta;
+                mDirection = -mDirection;
             }
             else if (mFactor < 0f)
             {
                 mFactor = -mFactor;
                 mFactor -= Mathf.Floor(mFactor);
-                mAmountPerDelta = -mAmountPerDelta;
+                mDirection = -mDirection;
             }
         }
 
@@ -82,7 +77,7 @@ public abstract class UITweener : MonoBehaviour
         if (comp == null) comp = go.AddComponent<T>();
         comp.duration = duration;
         comp.mFactor = 0f;
-        comp.mAmountPerDelta = duration > 0f ? 1f / duration : 1000f;
+        comp.mDirection = 1f;
         comp.style = Style.Once;
         comp.eventReceiver = null;
         comp.callWhenFinished = null;

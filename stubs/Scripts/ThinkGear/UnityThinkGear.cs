@@ -14,8 +14,8 @@ using UnityEngine;
 
 public class UnityThinkGear
 {
-    public const float ScanSeconds = 3f;
-    public const float ReadingSeconds = 1f;
+    const float ScanSeconds = 3f;
+    const float ReadingSeconds = 1f;
 
     static UnityThinkGear instance;
     GameObject boundManager;

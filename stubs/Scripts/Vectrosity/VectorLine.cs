@@ -1,45 +1,39 @@
-// Stand-in for Vectrosity's VectorLine: a named line that keeps its points (2D or 3D), colour, width and
-// `active`, and owns a `vectorObject` in the scene. Nothing is drawn here; Vector.DrawLine/DrawLine3D
-// take a copy of the points as they are at that call (drawnPoints), which the host can show.
+// Stand-in for Vectrosity's VectorLine: a line that keeps its points (2D or 3D), colour, width and
+// `active`, and owns a `vectorObject` in the scene named after it. Nothing is drawn here;
+// Vector.DrawLine/DrawLine3D take a copy of the points as they are at that call (drawnPoints), which the host can show.
 using UnityEngine;
 
 public class VectorLine
 {
-    public string name;
     public Vector2[] points2;
     public Vector3[] points3;
     public Color color = Color.white;
-    public Material material;
     public float lineWidth;
-    public LineType lineType;
     public GameObject vectorObject;
     // The points as last drawn; 2D points get z = 0.
     public Vector3[] drawnPoints = new Vector3[0];
     bool isActive = true;
 
     public VectorLine(string name, Vector2[] points, Material material, float width, LineType lineType)
-        : this(name, points, null, material, width, lineType, Color.white)
+        : this(name, points, null, width, Color.white)
     {
     }
 
     public VectorLine(string name, Vector2[] points, Color color, Material material, float width, LineType lineType)
-        : this(name, points, null, material, width, lineType, color)
+        : this(name, points, null, width, color)
     {
     }
 
     public VectorLine(string name, Vector3[] points, Material material, float width, LineType lineType)
-        : this(name, null, points, material, width, lineType, Color.white)
+        : this(name, null, points, width, Color.white)
     {
     }
 
-    VectorLine(string name, Vector2[] points2, Vector3[] points3, Material material, float width, LineType lineType, Color color)
+    VectorLine(string name, Vector2[] points2, Vector3[] points3, float width, Color color)
     {
-        this.name = name;
         this.points2 = points2;
         this.points3 = points3;
-        this.material = material;
         this.lineWidth = width;
-        this.lineType = lineType;
         this.color = color;
         vectorObject = new GameObject(name);
         vectorObject.AddComponent<VectorLineObject>().line = this;
