@@ -63,7 +63,7 @@ public class GameSceneTests
         Assert.False(Active("Step1"));
         Play.Wait(0.6f);
         Assert.True(Active("Step2"));
-        while (GameControl.GetAllResourceVal()[0] == 0) Play.Wait(0.5f);
+        for (int i = 0; i < 40 && GameControl.GetAllResourceVal()[0] == 0; i++) Play.Wait(0.5f);
         Play.Wait(3.1f);
         Assert.False(Active("Step2"));
         Assert.True(Active("Step5"));
@@ -218,7 +218,6 @@ public class GameSceneTests
     public void DrateRioSettingsAreWrittenOnFirstRunAndReadAfter()
     {
         Play.Start("game");
-        Play.Do("set ThinkGearManager DrateRioController.isUseXML true");
         Play.Wait(0.1f);
         string file = Path.Combine(Play.DataFolder, "Config/DrateRioSetting.xml");
         Assert.Contains("<GameID>00000000-0000-0000-0000-000000000000</GameID>", File.ReadAllText(file));
@@ -228,7 +227,6 @@ public class GameSceneTests
             .Replace("http://203.0.113.10:94/GameLog.aspx", "http://127.0.0.1:8094/GameLog.aspx"));
         Engine.Reset();
         Host.Scenes.Start("game");
-        Play.Do("set ThinkGearManager DrateRioController.isUseXML true");
         Play.Wait(0.1f);
         DrateRioController controller = Play.Get<DrateRioController>("ThinkGearManager");
         Assert.Equal("5c1f7a2e-8d4b-4e6a-9b3c-2f0e71d4a6b9", Field(controller, "uGameId"));

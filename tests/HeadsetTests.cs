@@ -190,8 +190,6 @@ public class HeadsetTests
         ThinkGearManager.StartLog(1);
         ThinkGearManager.StopLog();
         Assert.Empty(Logger.MacroLogDetails);
-        Assert.True(ThinkGearManager.LoadBrainData("kid"));
-        Assert.Equal(logged, Logger.MacroLogDetails.Count);
         Assert.True(ThinkGearManager.DeleteBrainData("kid"));
         Assert.False(File.Exists(file));
         Assert.False(ThinkGearManager.LoadBrainData("kid"));

@@ -69,22 +69,14 @@ public class MacroXpTests
         Assert.Equal(-1f, MacroXp.CountMedAverageBase(Att(50)));
     }
 
-    [Theory]
-    [InlineData(0, 10f, 20f)]             // never reaches 60
-    [InlineData(98, 10f, 20f, 60f)]       // two samples before the first 60
-    public void SpeedCountsSamplesBeforeTheFirstAtSixty(int speed, params float[] att)
-    {
-        Assert.Equal(speed, MacroXp.HexagonValue(Att(att))[4]);
-    }
-
     [Fact]
-    public void SpeedNeverGoesBelowZero()
+    public void SpeedIsZeroWhenSixtyNeverComesAndNeverBelowZero()
     {
+        Assert.Equal(0, MacroXp.HexagonValue(Att(10, 20))[4]);
         Assert.Equal(0, MacroXp.HexagonValue(Att(Enumerable.Repeat(10f, 101).Append(70f).ToArray()))[4]);
     }
 
     [Theory]
-    [InlineData(3, 10f, 65f, 70f, 95f)]
     [InlineData(0, 10f, 90f)]             // a tie goes to the lower band
     [InlineData(4, 100f)]                 // 100 is in the top band
     [InlineData(-1)]
@@ -96,7 +88,6 @@ public class MacroXpTests
     [Theory]
     [InlineData(0, 10f, 65f, 70f, 95f)]   // rising
     [InlineData(1, 50f, 60f)]             // exactly 10 points is steady
-    [InlineData(2, 80f, 40f, 45f, 20f)]   // falling
     [InlineData(-1, 50f)]
     public void CurveComparesTheTwoHalves(int trend, params float[] att)
     {

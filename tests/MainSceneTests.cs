@@ -132,6 +132,14 @@ public class MainSceneTests
         Assert.Equal("Bmg_Hb_SDK", Play.Get<UITexture>("DetailRoot/Picture").mainTexture.name);
         Assert.Equal("zhuanzhu", Play.Get<UISprite>("DetailRoot/Type").spriteName);
 
+        // The handbook of a reloaded scene shows the default card again.
+        Application.LoadLevel("Main");
+        Play.Wait(2.7f);
+        Play.Do("click ButtonHandbook");
+        Play.Do("click Zhiku");
+        Play.Wait(0.1f);
+        Assert.Equal("闪电控", Play.Get<UILabel>("DetailRoot/Name").text);
+
         Play.Do("click Items/MM");
         Assert.Equal("妙妙棠", Play.Get<UILabel>("DetailRoot/Name").text);
         Assert.StartsWith("放松塔", Play.Get<UILabel>("DetailRoot/Skill").text);
@@ -145,21 +153,6 @@ public class MainSceneTests
         Play.Do("click " + Book + "/ButtonBack");
         Assert.False(Active(Book));
         Assert.False(Play.Get<Camera>(Book + "/Camera").enabled);
-    }
-
-    [Fact]
-    public void HandbookShowsTheDefaultCardAgainAfterTheSceneReloads()
-    {
-        Play.Start("main");
-        for (int start = 0; start < 2; start++)
-        {
-            if (start > 0) Application.LoadLevel("Main");
-            Play.Wait(2.7f);
-            Play.Do("click ButtonHandbook");
-            Play.Do("click Zhiku");
-            Play.Wait(0.1f);
-            Assert.Equal("闪电控", Play.Get<UILabel>("DetailRoot/Name").text);
-        }
     }
 
     [Fact]

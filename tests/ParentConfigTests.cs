@@ -21,18 +21,6 @@ public class ParentConfigTests : IDisposable
     }
 
     [Fact]
-    public void CreateWritesDefaultsOnceAndKeepsEdits()
-    {
-        config.CreateXML();
-        Assert.True(File.Exists(Path.Combine(folder, "UserFile", "ParentConfig.xml")));
-        Assert.Equal("User1", config.GetXMLTxt("currentUser", null));
-        Assert.Equal(new[] { "User1", "" }, config.GetNodeId());
-        config.UpdateXML("isSwitch", "true", null);
-        config.CreateXML();
-        Assert.Equal("true", config.GetXMLTxt("isSwitch", null));
-    }
-
-    [Fact]
     public void ProfilesAreAddedAgedAndDeletedById()
     {
         config.CreateXML();

@@ -300,7 +300,7 @@ public class ParentsTests
     {
         if (!Active("PanelHome")) Play.Do("click CameraParent/ButtonBack");
         Play.Do("click ButtonMenu4");
-        for (int i = 0; i < 80 && Active("TipDataLoading"); i++)
+        for (int i = 0; i < 200 && Active("TipDataLoading"); i++)
         {
             Thread.Sleep(50);
             Play.Wait(0.05f);

@@ -88,7 +88,6 @@ namespace Host
             {
                 steps[i] = Kit.Obj("Step" + (i + 1), tutorial.allPageRoot, i == 0);
                 Kit.Label("Tip", steps[i], tips[i]);
-                Kit.Sprite("Hand", steps[i], "hand");
             }
             tutorial.step1Root = steps[0];
             tutorial.step2Root = steps[1];
@@ -101,9 +100,7 @@ namespace Host
         static void Tutorial04(GameObject root)
         {
             GameTutorial04 tutorial = Kit.Add<GameTutorial04>("GameTutorial04", root);
-            GameObject touch = Kit.Button("TouchGame", tutorial.gameObject, tutorial.gameObject, "OnTouchGame");
-            Kit.Label("Tip", touch, "Tap to start");
-            tutorial.touchGame = touch.GetComponent<BoxCollider>();
+            tutorial.touchGame = Kit.Button("TouchGame", tutorial.gameObject, tutorial.gameObject, "OnTouchGame").GetComponent<BoxCollider>();
         }
 
         /// <summary>The tower card of the level's tower: bars out of five (the handbook's stars), mode, picture (registered by MainPrefabs), name and skill.</summary>
@@ -116,9 +113,9 @@ namespace Host
             card.attack = TowerStars[stats, 0];
             card.speed = TowerStars[stats, 1];
             card.range = TowerStars[stats, 2];
-            card.trAttack = Enumerable.Range(0, 5).Select(i => Kit.Sprite("Attack" + i, go, "bar")).ToArray();
-            card.trSpeed = Enumerable.Range(0, 5).Select(i => Kit.Sprite("Speed" + i, go, "bar")).ToArray();
-            card.trRange = Enumerable.Range(0, 5).Select(i => Kit.Sprite("Range" + i, go, "bar")).ToArray();
+            card.trAttack = Sprites("Attack", go, 5);
+            card.trSpeed = Sprites("Speed", go, 5);
+            card.trRange = Sprites("Range", go, 5);
             card.spriteMode = Kit.Sprite("Mode", go);
             card.texturePic = Kit.Add<UITexture>("Picture", go);
             card.labelName = Kit.Label("Name", go);

@@ -88,11 +88,5 @@ namespace Host
         {
             return new Texture2D(1, 1) { name = name };
         }
-
-        /// <summary>The object's component of that type, added if missing.</summary>
-        public static T Get<T>(GameObject go) where T : Component
-        {
-            return go.GetComponent<T>() ?? go.AddComponent<T>();
-        }
     }
 }

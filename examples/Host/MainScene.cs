@@ -56,7 +56,7 @@ namespace Host
                 page.curCamera = cam.AddComponent<Camera>();
                 GameObject logoPanel = Kit.Obj("Panel", Kit.Obj("Anchor topleft", cam));
                 page.logoTitleObject = Kit.Sprite("Sprite (Bmg_Logo)", logoPanel, "Bmg_Logo").gameObject;
-                GameObject options = page.optionObject = Kit.Obj("Options", Kit.Obj("Anchor bottomleft", cam));
+                GameObject options = page.optionObject = Kit.Obj("Options", cam);
                 options.transform.localPosition = new Vector3(-255, 0, 0);
                 page.buttonPopup = Kit.Button("ButtonPopup", options, root, "OnOptionPopup");
                 page.buttonPopback = Kit.Button("ButtonPopback", options, root, "OnOptionPopback");
@@ -64,9 +64,8 @@ namespace Host
                 page.cbButtonEffect = Kit.Checkbox("CheckboxEffect", options, root, "OnEffectActivate");
                 page.cbEnglish = Kit.Checkbox("CheckboxEnglish", options, root, "OnEnglishActivate");
                 Kit.Button("ButtonQuit", options, root, "OnGameQuit");
-                GameObject center = Kit.Obj("Anchor center", cam);
-                page.buttonStartGame = Kit.Button("ButtonStartGame", center, root, "OnGameSelect");
-                Kit.Button("ButtonHandbook", center, root, "OnHandbook");
+                page.buttonStartGame = Kit.Button("ButtonStartGame", cam, root, "OnGameSelect");
+                Kit.Button("ButtonHandbook", cam, root, "OnHandbook");
             });
         }
 

@@ -71,7 +71,6 @@ namespace Host
             pulse.to = new Vector3(1.2f, 1.2f, 1f);
             pulse.style = UITweener.Style.PingPong;
             ui.wornIncorrectPanel = Kit.Obj("WornIncorrect Panel", go);
-            Kit.Label("Label", ui.wornIncorrectPanel, "耳机没有戴好，请调整耳机的位置");
             return ui;
         }
 
@@ -111,8 +110,6 @@ namespace Host
         // The wear guide: the finger hint shown while the headset sits badly, and its five pages.
         static void WearGuide(GameObject parent)
         {
-            string[] pages = { "1. 打开耳机的电源开关", "2. 把耳机戴在头上，传感器贴住额头", "3. 把耳夹夹在左耳垂上",
-                               "4. 调整头带，坐好不要乱动", "5. 信号图标满格，就说明戴好了" };
             WearManager wear = Kit.Add<WearManager>("Horizontal version", parent);
             GameObject go = wear.gameObject;
             wear.parents = go;
@@ -120,18 +117,17 @@ namespace Host
             wear.panel = Kit.Obj("Panel", go);
             wear.heimu = Kit.Sprite("heimu", wear.panel, "Black").gameObject;
             wear.panels = new GameObject[5];
-            for (int i = 0; i < 5; i++) Kit.Label("Label", wear.panels[i] = Kit.Obj("Page" + i, wear.panel, i == 0), pages[i]);
+            for (int i = 0; i < 5; i++) wear.panels[i] = Kit.Obj("Page" + i, wear.panel, i == 0);
             wear.signal = Kit.Sprite("Signal", wear.panels[4], "Signal4").gameObject;
             foreach (string button in new[] { "Next", "Back", "Close", "KeFu" }) Kit.Button("Guide " + button, wear.panel, go, button);
         }
 
-        // The EEG curve: its button, the grid panel with the signal value; the lines are its own.
+        // The EEG curve: its button, the panel with the signal value; the lines are its own.
         static void EEGCurve(GameObject parent)
         {
             EEGCurveManager eeg = Kit.Add<EEGCurveManager>("EEGCurve", parent);
             eeg.moveSpeed = 0.1f;
             eeg.detection = Kit.Obj("Detection", eeg.gameObject);
-            Kit.Sprite("Grid", eeg.detection, "EEGGrid");
             eeg.sgValue = Kit.Label("Signal Value", eeg.detection);
             Kit.Button("Button EEG", eeg.gameObject, eeg.gameObject, "ShowEEGCure");
         }
@@ -151,7 +147,6 @@ namespace Host
             for (int i = 0; i < 5; i++)
             {
                 GameObject zone = result.zonePercentObjects[i] = Kit.Obj("Zone" + i, part1);
-                Kit.Label("Title", zone, i * 20 + "-" + (i * 20 + 20));
                 GameObject bar = Kit.Obj("macroZonePercentProgress", zone);
                 UISlider slider = bar.AddComponent<UISlider>();
                 slider.foreground = Kit.Add<UISlicedSprite>("Foreground", bar).transform;
