@@ -8,6 +8,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Play;
 
 public class CloudTests
 {
@@ -54,8 +55,6 @@ public class CloudTests
             Thread.Sleep(5);
         }
     }
-
-    static bool Active(string path) { return Play.Find(path).activeInHierarchy; }
 
     [Fact]
     public void ServerListsPupilsShowsTheirReadingsScoresAndResultsAndDropsLeavers()

@@ -6,13 +6,12 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class GameSceneTests
 {
     // Attention 80 and meditation 20, one reading a second.
     static readonly string Focused = string.Concat(Enumerable.Repeat("0 80 20 0 0\n", 60));
-
-    static bool Active(string path) { return Play.Find(path).activeInHierarchy; }
 
     [Fact]
     public void ChargingFillsTheSliderAndAddsAResourceUntilGameOver()

@@ -7,12 +7,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using Show = ThinkGearUIProgressBar.ShowType;
+using static Play;
 
 public class HeadsetTests
 {
     static ThinkGearManager Tgm { get { return ThinkGearManager.instance; } }
     static HeadsetLogger Logger { get { return Object.FindObjectOfType<HeadsetLogger>(); } }
-    static bool Active(string path) { return Play.Find(path).activeInHierarchy; }
     static string Lines(string line, int count) { return string.Concat(Enumerable.Repeat(line + "\n", count)); }
 
     [Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class MainSceneTests
 {
@@ -17,8 +18,6 @@ public class MainSceneTests
         Engine.Reset();
         Scenes.Start("main");
     }
-
-    static bool Active(string path) { return Play.Find(path).activeInHierarchy; }
 
     [Fact]
     public void StartWritesTheNewPlayerShowsTheTutorialAndBuildsThePages()

@@ -10,10 +10,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class ParentsTests
 {
-    static bool Active(string path) { return Play.Find(path).activeInHierarchy; }
     static string Text(string path) { return Play.Get<UILabel>(path).text; }
     static string Sprite(string path) { return Play.Get<UISprite>(path).spriteName; }
     static string Get(string key) { return Localization.instance.Get(key); }

@@ -47,5 +47,6 @@ public static class Play
     }
 
     public static GameObject Find(string path) { return Commands.Find(path); }
+    public static bool Active(string path) { return Find(path).activeInHierarchy; }
     public static T Get<T>(string path) where T : Component { return Commands.Find(path).GetComponent<T>(); }
 }

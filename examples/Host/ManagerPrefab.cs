@@ -67,9 +67,6 @@ namespace Host
             ui.ThinkGear_Help_Hint_Setup3 = Kit.Label("ThinkGear_Help_Hint_Setup3", mapping, "玩家2：请戴好耳机，等信号满格").gameObject;
             ui.ThinkGear_Help_Hint_CloseButton = Kit.Button("ThinkGear_Help_Hint_CloseButton", mapping, go, "CloseThinkGearConnectHelpHint");
             ui.tsOfWornIncorrect = Kit.Sprite("WornIncorrect Sign", go, "WornIncorrect").gameObject;
-            TweenScale pulse = ui.tsOfWornIncorrect.AddComponent<TweenScale>();
-            pulse.to = new Vector3(1.2f, 1.2f, 1f);
-            pulse.style = UITweener.Style.PingPong;
             ui.wornIncorrectPanel = Kit.Obj("WornIncorrect Panel", go);
             return ui;
         }

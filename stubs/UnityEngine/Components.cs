@@ -6,13 +6,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Camera : Behaviour
-    {
-        public float depth;
-    }
+    public class Camera : Behaviour { }
 
     public class Collider : Behaviour { }
-    public class BoxCollider : Collider { public Vector3 size = Vector3.one; public Vector3 center; }
+    public class BoxCollider : Collider { }
     public class MeshCollider : Collider { }
 
     public class Renderer : Behaviour
@@ -55,9 +52,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; Debug.Log("sound " + name); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { Debug.Log("sound " + name); }
+        public void Stop() { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { Debug.Log("sound " + (clip != null ? clip.name : "(none)")); }
     }
 

@@ -3,8 +3,8 @@
 // each; a background thread reads them and the main loop runs them (Engine.Post) on the components of
 // the receiving side's NetworkView objects. Callbacks (OnServerInitialized, OnConnectedToServer, ...)
 // go to every active object, as the engine sends them.
-// One process is one peer, as in the engine; a host or test that wants a server and a client in one
-// process gives each side its own NetworkPeer (see NetworkPeer.current).
+// One process is one peer, as in the engine; the tests, which want a server and a client in one
+// process, give each side its own NetworkPeer (see NetworkPeer.current).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -43,12 +43,7 @@ namespace UnityEngine
         public const int NeverSleep = -1;
     }
 
-    public enum TouchPhase { Began }
-
-    public struct Touch
-    {
-        public TouchPhase phase;
-    }
+    public struct Touch { }
 
     public static class Input
     {

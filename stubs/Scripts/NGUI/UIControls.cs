@@ -83,9 +83,7 @@ public class UISlider : MonoBehaviour
 {
     public delegate void OnValueChange(float val);
 
-    // The foreground follows the value: a filled sprite's fill, otherwise its width.
     public Transform foreground;
-    public Vector2 fullSize = Vector2.zero;
     public GameObject eventReceiver;
     public string functionName = "OnSliderChange";
     public OnValueChange onValueChange;
@@ -103,21 +101,6 @@ public class UISlider : MonoBehaviour
         value = Mathf.Clamp01(value);
         if (!force && value == rawValue) return;
         rawValue = value;
-
-        if (foreground != null)
-        {
-            UIFilledSprite filled = foreground.GetComponent<UIFilledSprite>();
-            if (filled != null)
-            {
-                filled.fillAmount = value;
-            }
-            else
-            {
-                if (fullSize == Vector2.zero) fullSize = new Vector2(foreground.localScale.x, foreground.localScale.y);
-                foreground.localScale = new Vector3(fullSize.x * value, fullSize.y, foreground.localScale.z);
-            }
-        }
-
         if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
             eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
         if (onValueChange != null) onValueChange(value);

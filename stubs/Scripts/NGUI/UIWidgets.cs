@@ -35,12 +35,7 @@ public class UISprite : UIWidget
 
 public class UISlicedSprite : UISprite { }
 
-public class UIFilledSprite : UISprite
-{
-    [SerializeField] float mFillAmount = 1f;
-
-    public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
-}
+public class UIFilledSprite : UISprite { }
 
 public class UITexture : UIWidget
 {

@@ -17,7 +17,6 @@ public static class Vector
     const float glyphAdvance = 0.9f;
 
     static Camera vectorCam;
-    static int vectorCamDepth;
     static Camera camera3D;
 
     public static void SetColor(VectorLine line, Color color)
@@ -91,8 +90,7 @@ public static class Vector
 
     public static void SetVectorCamDepth(int depth)
     {
-        vectorCamDepth = depth;
-        GetVectorCam().depth = depth;
+        GetVectorCam();
     }
 
     public static void DestroyLine(ref VectorLine line)
@@ -109,7 +107,6 @@ public static class Vector
         {
             GameObject go = new GameObject("VectorCam");
             vectorCam = go.AddComponent<Camera>();
-            vectorCam.depth = vectorCamDepth;
         }
         return vectorCam;
     }

@@ -1,4 +1,4 @@
-// Stand-in for Vectrosity's VectorLine: a line that keeps its points (2D or 3D), colour, width and
+// Stand-in for Vectrosity's VectorLine: a line that keeps its points (2D or 3D), colour and
 // `active`, and owns a `vectorObject` in the scene named after it. Nothing is drawn here;
 // Vector.DrawLine/DrawLine3D take a copy of the points as they are at that call (drawnPoints), which the host can show.
 using UnityEngine;
@@ -8,7 +8,6 @@ public class VectorLine
     public Vector2[] points2;
     public Vector3[] points3;
     public Color color = Color.white;
-    public float lineWidth;
     public GameObject vectorObject;
     // The points as last drawn; 2D points get z = 0.
     public Vector3[] drawnPoints = new Vector3[0];
@@ -33,7 +32,6 @@ public class VectorLine
     {
         this.points2 = points2;
         this.points3 = points3;
-        this.lineWidth = width;
         this.color = color;
         vectorObject = new GameObject(name);
         vectorObject.AddComponent<VectorLineObject>().line = this;
