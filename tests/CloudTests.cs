@@ -80,8 +80,16 @@ public class CloudTests
             Network.Disconnect();
             Until(() => Engine.FindAny("a1") == null);
         }
+        // It comes back and ends with attention 10, meditation 90.
+        Network.Connect("127.0.0.1", 25001);
+        Until(() => Engine.FindAny("a1") != null);
+        GameObject row2 = Play.Find("a1");
+        pupil2.networkView.RPC("ClientStopLog", RPCMode.Server, 1, 10, 90);
+        Until(() => row2.name == "10");
         NetworkPeer.current = client;
 
+        // Start while the bar rises, the headset's readings having come.
+        Play.Wait(3.5f);
         Play.Do("click CloudClient/Start");
         Until(() => item.sliderAtt.sliderValue > 0.3f && item.sliderMed.sliderValue > 0.2f);
         Assert.True(item.sliderAtt.gameObject.activeSelf && !item.buttonResult.activeSelf && !item.rootOfScore.activeSelf);
@@ -93,12 +101,18 @@ public class CloudTests
         Assert.Equal(item.attscore.text, row.name);
         Assert.NotEqual(item.attscore.text, item.medscore.text);
 
+        // Each sort lays the rows out again in the order of its scores.
         Play.Do("click CloudServer/SortMed");
         Assert.Equal(item.medscore.text, row.name);
+        Assert.True(row.transform.localPosition.y > row2.transform.localPosition.y);
+        Play.Do("click CloudServer/SortAtt");
+        Assert.True(row.transform.localPosition.y < row2.transform.localPosition.y);
 
-        // The result page of the samples the server recorded gives the pupil's own scores.
+        // The server recorded every sample of the pupil's session, so its result page gives the pupil's own scores.
+        var own = HeadsetLogger.instance.MacroLogDetails.Select(d => d.att + "/" + d.med).ToArray();
         Commands.Click(item.buttonResult);
         Play.Wait(0.5f);
+        Assert.Equal(own, HeadsetLogger.instance.MacroLogDetails.Select(d => d.att + "/" + d.med));
         var result = (MacroResultController)Object.FindObjectOfType(typeof(MacroResultController));
         Assert.Equal(item.attscore.text + item.medscore.text, result.attScoreText.text + result.medScoreText.text);
 

@@ -143,7 +143,6 @@ public class ThinkgearCloudClient : MonoBehaviour,ThinkgearCloudInterface {
 	{
 		ThinkGearManager.ShowPlayerProgressBar(ThinkGearUIProgressBar.ShowType.ATT);
 		ThinkGearManager.SetCurrentMacroXP_TYPE(MacroXp.MacroXp_TYPE.AttMode);
-		ThinkGearManager.StartLog(1);
 		
 		buttonStart.SetActiveRecursively(false);
 		buttonShowAtt.SetActiveRecursively(true);
@@ -160,6 +159,7 @@ public class ThinkgearCloudClient : MonoBehaviour,ThinkgearCloudInterface {
 			isDelegated = true;
 			headsetLogger.delegateRecord+=DelegateHeadsetLogger;
 		}
+		ThinkGearManager.StartLog(1);
 	}
 	
 	private void GameEnd()

@@ -343,6 +343,7 @@ public class ThinkgearCloudServer : MonoBehaviour,ThinkgearCloudInterface {
 				}
 			}
 		}
+		userGrid.Reposition();
 	}
 	
 	//-------------------------------
