@@ -82,8 +82,15 @@ public class HeadsetTests
         Play.Do("click Guide Back");
         Assert.True(Active(Guide + "/Page1"));
         Assert.False(Active(Guide + "/Page2"));
+        Play.Do("click Guide Next");
         Play.Do("click Guide Close");
         Assert.False(Active(Guide));
+        // Closed on page 2 and reopened, it starts again on page 0 alone.
+        Play.Wait(0.1f);
+        Play.Do("click shouzhi");
+        Assert.True(Active(Guide + "/Page0"));
+        Play.Do("click Guide Next");
+        Assert.True(Active(Guide + "/Page1") && !Active(Guide + "/Page2"));
 
         Play.Wait(5f);
         Assert.True(Active(Signal + "4"));

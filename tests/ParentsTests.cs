@@ -72,9 +72,12 @@ public class ParentsTests
         Assert.False(Active("PanelCAge"));
         Assert.Equal("7", Config("User", "User1"));
 
+        // With several profiles and the current child's age empty, the age set shows the filled list.
         Play.Start("main");
-        WriteConfig(false, "Tom", "Tom=6,Ann=9");
+        WriteConfig(false, "Tom", "Tom=,Ann=9");
         Open();
+        Play.Do("type InputAge 6");
+        Play.Do("click PanelCAge/ButtonOK");
         Assert.Equal("Tom", Text("lbCurrentUser"));
         Assert.Equal(new[] { "Tom", "6", "Ann", "9" }, Play.Find("PanelUser/Grid").GetComponentsInChildren<UILabel>().Select(l => l.text));
         Play.Do("click PanelUser/Grid/UserRow(Clone)/btDelete");
@@ -96,7 +99,7 @@ public class ParentsTests
     public void SessionScoresAddTodayAverageTheSameDayKeepTenDaysAndTheHexagon()
     {
         Play.Start("main");
-        WriteConfig(true, "User1", "User1=7,User2=8");
+        WriteConfig(true, "User1", "User1=7,User2=8,User3=9");
         WriteDays("User1", Enumerable.Range(1, 20).ToArray());
         WriteDays("User2", 20, 20);
         Play.Wait(0.7f);
@@ -114,6 +117,11 @@ public class ParentsTests
         new ParentConfig().UpdateXML("currentUser", "User2", "");
         Play.Do("send ThinkGearManager WriteIntoXML 90 90 1 2 3 4");
         Assert.Equal(new[] { 20, 90 }, Scores("User2").date.Select(d => d.attValue));
+
+        // A child with no file yet gets one with its first scores.
+        new ParentConfig().UpdateXML("currentUser", "User3", "");
+        Play.Do("send ThinkGearManager WriteIntoXML 70 30 1 2 3 4");
+        Assert.Equal(new[] { 70 }, Scores("User3").date.Select(d => d.attValue));
     }
 
     [Fact]
@@ -168,6 +176,14 @@ public class ParentsTests
         Play.Do("click ButtonMenu1");
         Assert.True(Active("PanelErrorData"));
         Assert.False(Active("PanelDraw"));
+
+        // The hexagon of a child with no scores keeps the tip and logs no error.
+        TextWriter console = Console.Out, log = new StringWriter();
+        Console.SetOut(log);
+        Play.Do("click ButtonHexagon");
+        Console.SetOut(console);
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.True(Active("PanelErrorData"));
     }
 
     [Fact]

@@ -169,6 +169,7 @@ public class ParentControl : MonoBehaviour {
 			}else{
 				panelUserList.SetActiveRecursively(true);
 				panelLogin.SetActiveRecursively(false);
+				GetUserList();
 			}
 		}		
 	}

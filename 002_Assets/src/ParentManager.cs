@@ -79,8 +79,8 @@ public class ParentManager : MonoBehaviour
     /// <param name="medSpeed"></param>
     public void WriteIntoXML(int attEff, int medEff, int attMax, int medMax, int attSpeed, int medSpeed)
     {
-        // If the player file cannot be loaded, nothing is written and this session's scores are
-        // dropped.
+        // A profile chosen since Start may have no file yet: it is made first, so its scores are kept.
+        CreatePlayerFile();
         string player = "ParentData" + config.GetXMLTxt("currentUser", "");
         ParentXMLControl.PlayerData playerData = new ParentXMLControl.PlayerData();
         if (!playerData.LoadPlayer(player))

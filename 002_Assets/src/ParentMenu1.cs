@@ -433,7 +433,11 @@ public class ParentMenu1 : MonoBehaviour
             return false;
         }
 
-        // Unlike GetParentTrend, a null date array is not checked here.
+        if (xml.date == null)
+        {
+            return false;
+        }
+
         lengthPoint = xml.date.Length;
         if (lengthPoint == 0)
         {

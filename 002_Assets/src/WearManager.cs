@@ -45,14 +45,17 @@ public class WearManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets count to 0 without switching pages, so panels[0] must already be the active page for
-    /// the next Next call to move to page 1.
+    /// Opens the guide on page 0 alone, whichever page it was closed on.
     /// </summary>
     void IsShowej_ys()
     {
         shouzhi.SetActive(false);
         panel.SetActive(true);
         count = 0;
+        for (int i = 0; i < panels.Length; i++)
+        {
+            panels[i].SetActive(i == 0);
+        }
     }
 
     /// <summary>
