@@ -2,7 +2,8 @@
 // (GameLogDetail, one a second, carried as the record's JSON text) as the game's log caller would,
 // and prints it. The readings come from a headset reading file (the lines the headset stand-in
 // reads: "poorSignal attention meditation raw blink [delta theta lowAlpha highAlpha lowBeta
-// highBeta lowGamma highGamma]"), else from a few built-in lines.
+// highBeta lowGamma highGamma]"; only its clean readings, as the game logs them), else from a few
+// built-in lines.
 // Usage: dotnet run --project examples/GameLogEntity [-- READING_FILE [LEVEL]]
 using System;
 using System.Collections.Generic;
@@ -34,7 +35,8 @@ public static class Program
         foreach (string line in lines)
         {
             int[] v = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s => int.TryParse(s, out int n) ? n : -1).ToArray();
-            if (v.Length < 5 || v[0] < 0 || v[0] >= 200) continue; // "disconnected" or no contact
+            // Only clean readings (poor signal 0, numeric attention and meditation), as the game logs (HeadsetLogger).
+            if (v.Length < 5 || v[0] != 0 || v[1] < 0 || v[2] < 0) continue;
             int att = v[1], med = v[2], i = details.Count;
             attBands[Math.Min(att / 20, 4)]++;
             medBands[Math.Min(med / 20, 4)]++;
