@@ -157,5 +157,7 @@ public class CloudTests
         Network.Disconnect();
         NetworkPeer.current = client;
         Until(() => Play.Find("CloudClient/InputName").collider.enabled);
+        Assert.True(Active("CloudClient/Connect"));
+        Assert.False(Active("CloudClient/Start"));
     }
 }

@@ -157,9 +157,13 @@ public class GameSceneTests
         Play.Do("set Spinner ConstantRot.rotateSpeed 10");
         Play.Do("add Wheel TimeCountRotation");
         Play.Do("set Wheel TimeCountRotation.timeC 45");
+        new GameObject("Base").transform.eulerAngles = new Vector3(0, 40, 0);
+        Play.Do("add Base/Locked ConstantRot");
+        Play.Do("set Base/Locked ConstantRot.lockY true");
         Play.Wait(2);
         Assert.Equal(30 - 10 * Time.time, Play.Find("Spinner").transform.localEulerAngles.x, 1);
         Assert.Equal(45 * Time.time, Play.Find("Wheel").transform.localEulerAngles.z, 1);
+        Assert.Equal(0, Play.Find("Base/Locked").transform.localEulerAngles.y, 1);
     }
 
     [Fact]

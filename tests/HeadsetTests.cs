@@ -174,6 +174,7 @@ public class HeadsetTests
         ThinkGearManager.StartLog(1);
         Play.Wait(0.1f);
         int first = Logger.MacroLogDetails.Count;
+        Assert.Equal(0, first);
         Play.Wait(2.5f);
         Assert.Equal(first + 2, Logger.MacroLogDetails.Count);
         ThinkGearManager.PauseLog();
@@ -196,6 +197,9 @@ public class HeadsetTests
         Assert.True(File.Exists(file));
         ThinkGearManager.StartLog(1);
         ThinkGearManager.StopLog();
+        Assert.Empty(Logger.MacroLogDetails);
+        Assert.True(ThinkGearManager.SaveBrainData("kid"));
+        Assert.True(ThinkGearManager.LoadBrainData("kid"));
         Assert.Empty(Logger.MacroLogDetails);
         Assert.True(ThinkGearManager.DeleteBrainData("kid"));
         Assert.False(File.Exists(file));

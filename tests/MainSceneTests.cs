@@ -96,6 +96,10 @@ public class MainSceneTests
         Assert.Equal("Bmg_Unlock", Play.Get<UISprite>("LevelGrid/1/Bmg").spriteName);
         Assert.Equal(new[] { true, true, false }, new[] { 0, 1, 2 }.Select(i => Play.Get<UISprite>("LevelGrid/1/StarGold" + i).enabled));
         Assert.Equal("Bmg_Lock", Play.Get<UISprite>("LevelGrid/7/Bmg").spriteName);
+        var item = Play.Get<GameMainSelectLevelItem>("LevelGrid/7");
+        item.SetState(7, false, 0, 0, 0);
+        Assert.True(item.labelName.enabled && item.labelNameShade.enabled);
+        item.SetState(7, true, 0, 0, 0);
         Play.Do("click LevelGrid/7");
         Assert.Null(Engine.FindAny("loading(Clone)"));
 

@@ -355,6 +355,13 @@ public class ParentsTests
             Assert.Equal("dian2", Sprite("Dian"));
             OpenRanking();
             Assert.Equal(2, Play.Find("ParentLine").transform.childCount);
+            Play.Do("click PanelMenu4/ButtonAtt");
+            WriteDays("User1", 40, 0);
+            OpenRanking();
+            Play.Do("click PanelMenu4/ButtonMed");
+            Play.Wait(0.1f);
+            Assert.Equal("dian", Sprite("Dian"));
+            Assert.Equal("attPlane2", Play.Find("PyramidPlane/Plane2").renderer.material.mainTexture.name);
 
             WriteConfig(true, "User1", "User1=15");
             OpenRanking();

@@ -29,19 +29,19 @@ public class ConstantRot : MonoBehaviour {
     /// <summary>
     /// In localEulerAngles mode each unlocked axis is decreased by rotateSpeed degrees per second
     /// and the whole rotation is rewritten each frame. A locked axis keeps the transform's current
-    /// world angle. Example: with rotateSpeed 1 and a start of 30, the angle is 20 after 10 s.
+    /// local angle. Example: with rotateSpeed 1 and a start of 30, the angle is 20 after 10 s.
     /// </summary>
     void Update() {
         if (_CanRotate && rType == rotType.localEulerAngles) {
-            if (lockX) { rotX = transform.eulerAngles.x; }
+            if (lockX) { rotX = transform.localEulerAngles.x; }
             else {
                 rotX -= rotateSpeed * Time.deltaTime;
             }
-            if (lockY) { rotY = transform.eulerAngles.y; }
+            if (lockY) { rotY = transform.localEulerAngles.y; }
             else {
                 rotY -= rotateSpeed * Time.deltaTime;
             }
-            if (lockZ) { rotZ = transform.eulerAngles.z; }
+            if (lockZ) { rotZ = transform.localEulerAngles.z; }
             else {
                 rotZ -= rotateSpeed * Time.deltaTime;
             }

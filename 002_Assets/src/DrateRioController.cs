@@ -175,13 +175,13 @@ public class DrateRioController : MonoBehaviour
     void DisableDrateRioPanel()
     {
         isShowLoginUI = false;
+        isComfirming = false;
         drateRioPanel.SetActiveRecursively(false);
         ThinkGearManager.instance.isWindowExisted = false;
         StopCoroutine("CheckingInputLabel");
     }
     /// <summary>
-    /// isComfirming lets only the first call through, and nothing in this class sets it back to
-    /// false.
+    /// isComfirming lets only the first call through until the login panel has slid away.
     /// </summary>
     void DoLogin()
     {
@@ -312,8 +312,14 @@ public class DrateRioController : MonoBehaviour
             {
                    XmlSerializer deserializer = new XmlSerializer(typeof(DrateRioSettingStruct));
                     FileStream fs = new FileStream(gameSettingFile.FullName, FileMode.Open, FileAccess.Read);
-                    gameSettingConfig = (DrateRioSettingStruct)deserializer.Deserialize(fs);
-                    fs.Close();
+                    try
+                    {
+                        gameSettingConfig = (DrateRioSettingStruct)deserializer.Deserialize(fs);
+                    }
+                    finally
+                    {
+                        fs.Close();
+                    }
             }
         }
     }

@@ -22,15 +22,17 @@ public class DymanicProgressbarController : MonoBehaviour
     }
     /// <summary>
     /// glideTimeSeed is the change per second. A time of 2 gives 0.5, so going from 0 to 1 takes
-    /// about 2 seconds, and a time of 0 or less gives a rate of 0.
+    /// about 2 seconds, and a time of 0 or less moves to the target on the next frames. A slide
+    /// still running is replaced.
     /// </summary>
     public void Begin(float from, float to, float time)
     {
         mGlideDirection = (from > to) ? GlideDirection.decrease : GlideDirection.increase;
         curValue = from;
         tarValue = to;
-        glideTimeSeed = time <= 0 ? 0 : 1f / time;
+        glideTimeSeed = time <= 0 ? float.MaxValue : 1f / time;
         isSliding = true;
+        StopCoroutine("DynamicHistogramProgressbarSliding");
         StartCoroutine("DynamicHistogramProgressbarSliding");
     }
 

@@ -38,6 +38,9 @@ public class GameMainSelectLevelItem : MonoBehaviour {
 
         if (!isLock)
         {
+            // An item that was locked before shows its number again.
+            labelName.enabled = true;
+            labelNameShade.enabled = true;
             // Turns on the first goldNum stars and turns off the rest; a count above the array
             // length lights them all.
             for (int index = 0; index < starGolds.Length; index++)

@@ -166,6 +166,8 @@ public class HeadsetLogger : MonoBehaviour
     {
         hasInitialized = true;
         isPauseLogging = false;
+        // The session's time counts from now, not from the app's start or the last StopLog.
+        previousTime = Time.realtimeSinceStartup;
 
         // The list is cleared, not replaced, so whoever holds it through MacroLogDetails sees it
         // emptied.
@@ -326,6 +328,10 @@ public class HeadsetLogger : MonoBehaviour
             else
                 macroLogDetails = new List<MacroXp.MacroLogDetails>();
 
+            // A file saved from an empty list holds no points, which reads back as no array.
+            if (xmlData.details == null)
+                xmlData.details = new MacroXp.MacroLogDetails[0];
+
             for (int i = 0; i < xmlData.details.Length; ++i)
             {
                 MacroXp.MacroLogDetails data = new MacroXp.MacroLogDetails();
@@ -401,11 +407,17 @@ public class HeadsetLogger : MonoBehaviour
             // read.
             settings.XmlResolver = null;
             XmlReader reader = XmlReader.Create(fs, settings);
-            // The file content replaces xmlData; a malformed file throws here, and the streams
-            // below are then left open.
-            xmlData = (BrainData)xs.Deserialize(reader);
-            reader.Close();
-            fs.Close();
+            // The file content replaces xmlData; a malformed file still throws, and the streams are
+            // closed either way.
+            try
+            {
+                xmlData = (BrainData)xs.Deserialize(reader);
+            }
+            finally
+            {
+                reader.Close();
+                fs.Close();
+            }
             return true;
         }
         else

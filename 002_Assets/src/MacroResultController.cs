@@ -344,14 +344,11 @@ public class MacroResultController : MonoBehaviour {
             bool increaseDirection = increase > 0 ? true : false;
             int startIndex = 0;//修正起始的位置
             // Zero bars are skipped so a correction never creates a value from nothing or drives a
-            // zero negative. The wrap resets at 4, so index 4 never receives a correction and is
-            // never skipped by this loop.
+            // zero negative. The walk wraps after index 4, so every bar can take a correction.
             for (int i = 0; i < Mathf.Abs(increase); i++) {
-                // If indexes 0 to 3 are all zero this loop never ends, because index 4 is never
-                // reached.
                 while (realValues[startIndex] == 0) {
                     startIndex += 1;
-                    if (startIndex == 4) {
+                    if (startIndex == 5) {
                         startIndex = 0;
                     }
                 }
@@ -363,7 +360,7 @@ public class MacroResultController : MonoBehaviour {
                     realValues[startIndex] -= 1;
                 }
                 startIndex += 1;
-                if (startIndex == 4) {
+                if (startIndex == 5) {
                     startIndex = 0;
                 }
             }

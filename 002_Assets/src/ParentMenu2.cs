@@ -228,6 +228,7 @@ public class ParentMenu2 : MonoBehaviour
                 uiSwitch.spriteName = "off";
                 config.UpdateXML("isSwitch", "false", "");               
                 SetTimeBg("lock");
+                btLock.GetComponent<BoxCollider>().enabled = false;
                 parentManager.StopTimeMonitor();
             }
         }

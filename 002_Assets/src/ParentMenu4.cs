@@ -114,7 +114,8 @@ public class ParentMenu4 : MonoBehaviour
     }
     /// <summary>
     /// Switching modes is ignored while any tip is showing, because the distribution or the
-    /// averages may not be loaded then.
+    /// averages may not be loaded then, and when the new mode has no average, so the chart and
+    /// label stay on the mode shown.
     /// </summary>
     private void OnMenu4_Att()
     {
@@ -125,7 +126,11 @@ public class ParentMenu4 : MonoBehaviour
         attStatus = true;
         // The index must be updated for the new mode before the old lines are removed and the
         // chart is redrawn.
-        GetPlayerArea();
+        if (!GetPlayerArea())
+        {
+            attStatus = false;
+            return;
+        }
         DeleteDrawLine();
         StartCountPercent();
 
@@ -138,7 +143,11 @@ public class ParentMenu4 : MonoBehaviour
         }
         attStatus = false;
 
-        GetPlayerArea();
+        if (!GetPlayerArea())
+        {
+            attStatus = true;
+            return;
+        }
         DeleteDrawLine();
         StartCountPercent();
 

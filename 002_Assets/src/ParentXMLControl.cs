@@ -119,14 +119,11 @@ public class ParentXMLControl{
 				FileStream fs = new FileStream(playerFile.FullName,FileMode.OpenOrCreate,FileAccess.Read);
 				
 				
-				xmlData = (PlayerDataXML_Parent)xs.Deserialize(fs);
-				
-				
-				
-				
-				
-				
-				fs.Close();
+				try {
+					xmlData = (PlayerDataXML_Parent)xs.Deserialize(fs);
+				} finally {
+					fs.Close();
+				}
 				
 				
 				return true;

@@ -571,11 +571,11 @@ public class ThinkGearUI : MonoBehaviour
                 }
 		
             }
-            else if (waveQuality == 200 && !thinkGearManager.IsHeadsetConnected())
+            else if (waveQuality2 == 200 && !thinkGearManager.IsHeadset2Connected())
             {
                 headsetSignal2.SetSignal(0);
 
-                normalWaveQuality = false;
+                normalWaveQuality2 = false;
             }
             yield return new WaitForSeconds (0.5f);
         }

@@ -93,6 +93,13 @@ public class ThinkgearCloudClient : MonoBehaviour,ThinkgearCloudInterface {
 		inputCloudIP.collider.enabled = true;
 		inputName.collider.enabled = true;
 		
+		// Without a server only Connect is offered again.
+		buttonConnect.SetActiveRecursively(true);
+		buttonStart.SetActiveRecursively(false);
+		buttonShowAtt.SetActiveRecursively(false);
+		buttonShowMed.SetActiveRecursively(false);
+		buttonEnd.SetActiveRecursively(false);
+		
 		isInitialized = false;
 		
 		if(isDelegated)

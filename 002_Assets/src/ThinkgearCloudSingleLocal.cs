@@ -52,6 +52,8 @@ public class ThinkgearCloudSingleLocal : MonoBehaviour
 			buttonAtt.SetActiveRecursively(false);
 			buttonMed.SetActiveRecursively(false);
 			buttonStart.SetActiveRecursively(true);
+			buttonStop.SetActiveRecursively(false);
+			isStarted=false;
 		}
 
 		ThinkGearManager.StopLog();

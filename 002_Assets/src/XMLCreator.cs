@@ -87,8 +87,11 @@ public class XMLCreator
 			if (this.playerFile.Exists) {
 				XmlSerializer xmlSerializer = new XmlSerializer (typeof(PlayerDataXML));
 				FileStream fileStream = new FileStream (this.playerFile.FullName, FileMode.OpenOrCreate, FileAccess.Read);
-				this.xmlData = (PlayerDataXML)xmlSerializer.Deserialize (fileStream);
-				fileStream.Close ();
+				try {
+					this.xmlData = (PlayerDataXML)xmlSerializer.Deserialize (fileStream);
+				} finally {
+					fileStream.Close ();
+				}
 				return true;
 			}
 			Debug.Log ("Load Player " + name + " 's XML File is not exist !! ");
