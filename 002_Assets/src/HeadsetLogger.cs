@@ -138,8 +138,6 @@ public class HeadsetLogger : MonoBehaviour
         attentionGoal = "0";
 
         timeLine = 0.0f;
-        // Resets the reference time so the gap before the next session is not counted.
-        previousTime = Time.realtimeSinceStartup;
         hasInitialized = false;
         // timer is not reset here, so leftover time from before is carried into the next session.
         StopCoroutine("HeadsetLoggingUpdate");
