@@ -1,7 +1,7 @@
 // Stand-in for the game engine's services (Time, Screen, Input, Debug, PlayerPrefs, Application,
 // Resources, GUI/GUILayout, the script attributes): the engine is not here, so time comes from the
 // host's frame clock, preferences persist to a file in the data folder, the data folder comes from
-// the BRAINGAME_DATA setting, resources come from the host's prefabs and 002_Assets/Resources, and
+// the BRAINGAME_DATA setting, resources come from the host's prefabs and Assets/Resources, and
 // OnGUI controls are listed for the host, which presses them by their text.
 using System;
 using System.Collections.Generic;
@@ -134,7 +134,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>The folder holding 002_Assets/Resources (copied beside the program).</summary>
+        /// <summary>The folder holding Assets/Resources (copied beside the program).</summary>
         static readonly string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         /// <summary>A prefab the host registered under that path, else a text file of the Resources folder.</summary>
