@@ -237,7 +237,7 @@ public class EEGCurveManager : MonoBehaviour
                 {
                     // A raw sample is scaled by 0.1 and then by seedOfScreen, so on a 768 px
                     // screen a reading of 500 sits 50 px above centre, level with the 500 tick.
-                    linepoints[i] = new Vector2(linepoints[i].x, (float)(type * 0.10000000149011612f)  * seedOfScreen + Screen.height * 0.5f);
+                    linepoints[i] = new Vector2(linepoints[i].x, (float)(type * 0.1f) * seedOfScreen + Screen.height * 0.5f);
                 }
             }
 
@@ -266,7 +266,7 @@ public class EEGCurveManager : MonoBehaviour
                 {
                     // Unlike the raw loop, meditation is not multiplied by seedOfScreen, so its
                     // height does not match the grid ticks.
-                    linepoints[i] = new Vector2(linepoints[i].x, (float)ThinkGearManager.instance.GetMeditation() * 0.1f + Screen.height * 0.5f);
+                    linepoints[i] = new Vector2(linepoints[i].x, ThinkGearManager.instance.GetMeditation() * 0.1f + Screen.height * 0.5f);
                 }
             }
 
@@ -294,7 +294,7 @@ public class EEGCurveManager : MonoBehaviour
                 {
                     // As with meditation, attention is scaled by 0.1 only, with no seedOfScreen
                     // factor.
-                    linepoints[i] = new Vector2(linepoints[i].x, (float)ThinkGearManager.instance.GetAttention() * 0.1f + Screen.height * 0.5f);
+                    linepoints[i] = new Vector2(linepoints[i].x, ThinkGearManager.instance.GetAttention() * 0.1f + Screen.height * 0.5f);
                 }
             }
 

@@ -147,8 +147,7 @@ public class GameMainHandBook : MonoBehaviour
 		}
 		// The name and skill text keys are built by appending n to a fixed prefix, so n must match
 		// a suffix in the localization data.
-		string str = Localization.instance.Get("mtdTowerName" + n);
-		hbDetailNameLabel.text = str;
+		hbDetailNameLabel.text = Localization.instance.Get("mtdTowerName" + n);
 		
 		// Shows the first a sprites. For example, a=2 with five sprites shows indices 0 and 1; a
 		// of 0 or less hides all, and a at or above the length shows all. Rows b and c work the

@@ -179,7 +179,7 @@ public class GameMainSenceHomepage : MonoBehaviour {
         twScaStartButton = TweenScale.Begin(buttonStartGame, 0.7f, new Vector3(1,1,1));
         // The handbook is placed at x 3000, away from the home-page view.
         Instantiate(Resources.Load(PATH_HANDBOOK), new Vector3(3000,0,0), Quaternion.identity);
-        TweenScale twSca = TweenScale.Begin(optionObject, 0.5f, new Vector3(1, 1, 1));
+        TweenScale.Begin(optionObject, 0.5f, new Vector3(1, 1, 1));
         yield return new WaitForSeconds(0.5f);
         Resources.UnloadUnusedAssets();
     }

@@ -169,11 +169,11 @@ public class HeadsetLogger : MonoBehaviour
 
         // The list is cleared, not replaced, so whoever holds it through MacroLogDetails sees it
         // emptied.
-        if ((object)macroLogDetails != null)
+        if (macroLogDetails != null)
         {
             macroLogDetails.Clear();
         }
-        else if ((object)macroLogDetails == null)
+        else if (macroLogDetails == null)
         {
             macroLogDetails = new List<MacroXp.MacroLogDetails>();
         }
@@ -273,7 +273,7 @@ public class HeadsetLogger : MonoBehaviour
     {
         // Save needs StartLog or Load to have made the list first; an empty list still saves a
         // file with no points.
-        if ((object)macroLogDetails == null)
+        if (macroLogDetails == null)
         {
             Debug.Log("you havenot startLog -> stopLog ,so you cant try to save brain data!");
             return false;
@@ -297,7 +297,7 @@ public class HeadsetLogger : MonoBehaviour
 
             // A new file is written by CreatePlayer; an existing one by SavePlayer, which needs
             // the file to be there.
-            return CreatePlayer(name) == null ? false : true;
+            return CreatePlayer(name) != null;
         }
 
         // save current brain data into the file which has the name 'name'
@@ -321,7 +321,7 @@ public class HeadsetLogger : MonoBehaviour
     {
         if (LoadPlayer(name))
         {
-            if ((object)macroLogDetails != null)
+            if (macroLogDetails != null)
                 macroLogDetails.Clear();
             else
                 macroLogDetails = new List<MacroXp.MacroLogDetails>();

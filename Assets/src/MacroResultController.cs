@@ -341,7 +341,7 @@ public class MacroResultController : MonoBehaviour {
             // sum 99, so one point goes to index 0 and the result is 34, 33, 33, 0, 0.
             int sum = realValues[0] + realValues[1] + realValues[2] + realValues[3] + realValues[4];
             int increase = 100 - sum;
-            bool increaseDirection = increase > 0 ? true : false;
+            bool increaseDirection = increase > 0;
             int startIndex = 0;//修正起始的位置
             // Zero bars are skipped so a correction never creates a value from nothing or drives a
             // zero negative. The walk wraps after index 4, so every bar can take a correction.
@@ -484,15 +484,14 @@ public class MacroResultController : MonoBehaviour {
         Vector3 leftBottomtPos = bottomLeftPos.transform.position;
         Vector3 leftTopPos = topLeftPos.transform.position;
 
-        float xInterval = (rightBottomtPos.x - leftBottomtPos.x) / (count);
+        float xInterval = (rightBottomtPos.x - leftBottomtPos.x) / count;
         float yInterval = (leftTopPos.y - leftBottomtPos.y) / 100f;
 
         count = 0;
         foreach (var logData in macroLogDetails) {
             if (logData.mode == MacroXp.MacroXp_TYPE.AttMode) {
 
-                Vector3 _vec3;
-                _vec3 = new Vector3();
+                Vector3 _vec3 = new Vector3();
                 _vec3.x = leftBottomtPos.x + xInterval * count;
                 _vec3.y = leftBottomtPos.y + yInterval * logData.att;
                 _vec3.z = bottomLeftPos.transform.position.z;
@@ -527,14 +526,13 @@ public class MacroResultController : MonoBehaviour {
         Vector3 leftBottomtPos = bottomLeftPos.transform.position;
         Vector3 leftTopPos = topLeftPos.transform.position;
 
-        float xInterval = (rightBottomtPos.x - leftBottomtPos.x) * 1.0f / (count) ;
-        float yInterval = (leftTopPos.y - leftBottomtPos.y) * 1.0f / 100f;
+        float xInterval = (rightBottomtPos.x - leftBottomtPos.x) / count;
+        float yInterval = (leftTopPos.y - leftBottomtPos.y) / 100f;
 
         count = 0;
         foreach (var logData in macroLogDetails) {
             if (logData.mode == MacroXp.MacroXp_TYPE.MedMode) {
-                Vector3 _vec3;
-                _vec3 = new Vector3();
+                Vector3 _vec3 = new Vector3();
                 _vec3.x = leftBottomtPos.x + xInterval * count;
                 _vec3.y = leftBottomtPos.y + yInterval * logData.med;
                 _vec3.z = bottomLeftPos.transform.position.z;

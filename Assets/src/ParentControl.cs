@@ -225,11 +225,10 @@ public class ParentControl : MonoBehaviour {
 			// One row is made per id and age pair, so an array of length 4 gives two rows. The
 			// grid is repositioned after each row is added.
 			for(int i=0;i<users.Length/2;i++){
-				GameObject panel=parentUser;
-				GameObject son=NGUITools.AddChild(panel,childUser);
+				GameObject son=NGUITools.AddChild(parentUser,childUser);
 				son.transform.FindChild("btDelete/lbUser").GetComponent<UILabel>().text=users[i*2];
 				son.transform.FindChild("btDelete/lbAge").GetComponent<UILabel>().text=users[i*2+1];
-				panel.GetComponent<UIGrid>().Reposition();
+				parentUser.GetComponent<UIGrid>().Reposition();
 			}
 		}
 	}

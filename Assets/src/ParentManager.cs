@@ -112,8 +112,8 @@ public class ParentManager : MonoBehaviour
                             // A second session on the same day averages with the stored value
                             // instead of replacing it. For example, stored 60 and new 40 give 50,
                             // and a third session of 80 gives 65, so later sessions weigh more.
-                            date[date.Count - 1].attValue = (int)((date[date.Count - 1].attValue + (float)attEff) / 2);
-                            date[date.Count - 1].medValue = (int)((date[date.Count - 1].medValue + (float)medEff) / 2);
+                            date[date.Count - 1].attValue = (date[date.Count - 1].attValue + attEff) / 2;
+                            date[date.Count - 1].medValue = (date[date.Count - 1].medValue + medEff) / 2;
 
                             xml.attEff = attEff;
                             xml.medEff = medEff;
@@ -264,10 +264,8 @@ public class ParentManager : MonoBehaviour
             dtRest = now.AddMinutes(int.Parse(sGame));
 
             // Uses a fixed format so Convert.ToDateTime in TimeMonitor can read it back.
-            string dateTime_game = dtGame.ToString("yyyy-MM-dd HH:mm:ss");
-            PlayerPrefs.SetString("parent_gameDate", dateTime_game);
-            dateTime_game = dtRest.ToString("yyyy-MM-dd HH:mm:ss");
-            PlayerPrefs.SetString("parent_restDate", dateTime_game);
+            PlayerPrefs.SetString("parent_gameDate", dtGame.ToString("yyyy-MM-dd HH:mm:ss"));
+            PlayerPrefs.SetString("parent_restDate", dtRest.ToString("yyyy-MM-dd HH:mm:ss"));
 
             StartTimeMonitor();
         }

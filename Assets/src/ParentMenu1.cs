@@ -97,10 +97,8 @@ public class ParentMenu1 : MonoBehaviour
     {
         // Tries to build the trend chart; if there is no data, it shows the no-data tip instead of
         // the chart panel.
-        string tempPlayer = string.Empty;
         ParentConfig config = new ParentConfig();
-        tempPlayer = config.GetXMLTxt("currentUser", "");
-        tempPlayer = "ParentData" + tempPlayer;  //--玩家文件的名称
+        string tempPlayer = "ParentData" + config.GetXMLTxt("currentUser", "");  //--玩家文件的名称
         if (!GetParentTrend(tempPlayer))
         {
             tipData.SetActiveRecursively(true);
@@ -155,10 +153,8 @@ public class ParentMenu1 : MonoBehaviour
         }
         else
         {
-            string tempPlayer = "";
             ParentConfig config = new ParentConfig();
-            tempPlayer = config.GetXMLTxt("currentUser", "");
-            tempPlayer = "ParentData" + tempPlayer;  //--玩家文件的名称
+            string tempPlayer = "ParentData" + config.GetXMLTxt("currentUser", "");  //--玩家文件的名称
 
             if (!GetHexagon(tempPlayer))
             {
@@ -443,27 +439,20 @@ public class ParentMenu1 : MonoBehaviour
         {
             return false;
         }
-        int value1 = xml.attEff;
-        int value2 = xml.medEff;
-        int value3 = xml.attMax;
-        int value4 = xml.medMax;
-        int value5 = xml.attSpeed;
-        int value6 = xml.medSpeed;
-        
         // Scores are treated as 0 to 100 and scaled to the 0 to 1 slider range, for example 73
         // becomes 0.73. Each value goes to its own slider and label.
-        point6.sliderValue = (float.Parse(value3.ToString()) / 100);
-        point3.sliderValue = (float.Parse(value4.ToString()) / 100);
-        point1.sliderValue = (float.Parse(value1.ToString()) / 100);
-        point4.sliderValue = (float.Parse(value2.ToString()) / 100);
-        point2.sliderValue = (float.Parse(value5.ToString()) / 100);
-        point5.sliderValue = (float.Parse(value6.ToString()) / 100);
-        lb6.text = value3.ToString();
-        lb3.text = value4.ToString();
-        lb1.text = value1.ToString();
-        lb4.text = value2.ToString();
-        lb2.text = value5.ToString();
-        lb5.text = value6.ToString();
+        point6.sliderValue = xml.attMax / 100f;
+        point3.sliderValue = xml.medMax / 100f;
+        point1.sliderValue = xml.attEff / 100f;
+        point4.sliderValue = xml.medEff / 100f;
+        point2.sliderValue = xml.attSpeed / 100f;
+        point5.sliderValue = xml.medSpeed / 100f;
+        lb6.text = xml.attMax.ToString();
+        lb3.text = xml.medMax.ToString();
+        lb1.text = xml.attEff.ToString();
+        lb4.text = xml.medEff.ToString();
+        lb2.text = xml.attSpeed.ToString();
+        lb5.text = xml.medSpeed.ToString();
 
         return true;
     }

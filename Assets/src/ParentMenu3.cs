@@ -44,9 +44,8 @@ public class ParentMenu3 : MonoBehaviour
     /// </summary>
     public void OnStartMenu3()
     {
-        string name = string.Empty;
         ParentConfig cfg = new ParentConfig();
-        name = "ParentData" + cfg.GetXMLTxt("currentUser", string.Empty);
+        string name = "ParentData" + cfg.GetXMLTxt("currentUser", string.Empty);
 
         // With no usable records the no-data tip is shown, the top panel is hidden and the
         // backdrop is moved forward, and no advice is written.

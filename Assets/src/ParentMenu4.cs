@@ -246,7 +246,7 @@ public class ParentMenu4 : MonoBehaviour
         Vector.DrawLine3D(line2);
         line.vectorObject.transform.parent=this.parentLine;
         line2.vectorObject.transform.parent = this.parentLine; 
-        line.vectorObject.transform.localScale = new Vector3(1, 1, 1);;
+        line.vectorObject.transform.localScale = new Vector3(1, 1, 1);
         line2.vectorObject.transform.localScale = new Vector3(1, 1, 1);
         // Pushes the line container to z = -5 so the lines draw in front of the area planes.
         parentLine.transform.localPosition = new Vector3(parentLine.transform.localPosition.x, parentLine.transform.localPosition.y, -5);

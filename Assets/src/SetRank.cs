@@ -31,11 +31,8 @@ public class SetRank : MonoBehaviour
 		if (txtNet == string.Empty) {
 			return null;
 		}
-		int curIndex = 0;
-
 		List<Rank> results = DeserializeJson (txtNet);
 		foreach (Rank one in results) {
-			curIndex++;
 			if (one.AgeId == age) {
 				dataNet = new string[] {
                     one.Att0,
@@ -65,7 +62,7 @@ public class SetRank : MonoBehaviour
 		List<Rank> results = new List<Rank> ();
 		JSONObject j = new JSONObject (json);
 		for (int i = 0; i < j.list.Count; i++) {
-			JSONObject one = (JSONObject)j.list [i];
+			JSONObject one = j.list [i];
 			
 			Dictionary<string,string> dic = one.ToDictionary ();
 			Rank item = new Rank (string.Empty, string.Empty, string.Empty,

@@ -96,7 +96,7 @@ public class ThinkGearManager : MonoBehaviour
     /// </summary>
     void Start()
     {
-        Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         //..connect..
         headsetData1 = new ThinkGearData(0.0, 0, 0, 0, 200, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f);
@@ -656,8 +656,7 @@ public class ThinkGearManager : MonoBehaviour
     /// </summary>
     public static void StartProgressData()
     {
-        ThinkGearUIProgressBar[] ThinkGearUIPB_array;
-        ThinkGearUIPB_array = FindObjectsOfType(typeof(ThinkGearUIProgressBar)) as ThinkGearUIProgressBar[];
+        ThinkGearUIProgressBar[] ThinkGearUIPB_array = FindObjectsOfType(typeof(ThinkGearUIProgressBar)) as ThinkGearUIProgressBar[];
         if (ThinkGearUIPB_array != null)
         {
             for (int i = 0; i < ThinkGearUIPB_array.Length; i++)
@@ -669,8 +668,7 @@ public class ThinkGearManager : MonoBehaviour
 
     public static void StopProgressData()
     {
-        ThinkGearUIProgressBar[] ThinkGearUIPB_array;
-        ThinkGearUIPB_array = FindObjectsOfType(typeof(ThinkGearUIProgressBar)) as ThinkGearUIProgressBar[];
+        ThinkGearUIProgressBar[] ThinkGearUIPB_array = FindObjectsOfType(typeof(ThinkGearUIProgressBar)) as ThinkGearUIProgressBar[];
         if (ThinkGearUIPB_array != null)
         {
             for (int i = 0; i < ThinkGearUIPB_array.Length; i++)

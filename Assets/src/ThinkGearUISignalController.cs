@@ -54,7 +54,7 @@ public class ThinkGearUISignalController : MonoBehaviour
         }
 		
         //dynamic signal gm when try to connecting
-        if (index == (0) && !isDynamicTryToConnecting)
+        if (index == 0 && !isDynamicTryToConnecting)
         {
             isDynamicTryToConnecting = true;
             signals[0].gameObject.SetActiveRecursively(true);

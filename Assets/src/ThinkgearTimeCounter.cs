@@ -30,6 +30,6 @@ public class ThinkgearTimeCounter : MonoBehaviour {
 	{
 		// The fraction is a single tenths digit but is padded to two digits, so 125.37 s displays
 		// as 02:05:03.
-		return string.Format("{00:00}:{1:00}:{2:00}",min,sec,fraction);
+		return string.Format("{0:00}:{1:00}:{2:00}",min,sec,fraction);
 	}
 }

@@ -91,7 +91,7 @@ public class TutorialManager2 : MonoBehaviour {
 	
 	private IEnumerator DeltaScrollToTrainPage(){
 		float targetValue = curTrainIndex * trainScrollGap;
-		bool isUndered = draggablePanelScrollBarTrain.scrollValue < targetValue ? true : false;
+		bool isUndered = draggablePanelScrollBarTrain.scrollValue < targetValue;
 		
 		if(delegatePageChange != null)
 			delegatePageChange(curTrainIndex);
