@@ -150,15 +150,15 @@ public class DrateRioController : MonoBehaviour
     {
         if (isShowLoginUI == true)
         {
-            TweenPosition tp2 = TweenPosition.Begin(drateRioPanel, 0.5f, new Vector3(0, 500, 0));
-            tp2.eventReceiver = gameObject;
-            tp2.callWhenFinished = "DisableDrateRioPanel";
+            TweenPosition tpOfLoginPanel = TweenPosition.Begin(drateRioPanel, 0.5f, new Vector3(0, 500, 0));
+            tpOfLoginPanel.eventReceiver = gameObject;
+            tpOfLoginPanel.callWhenFinished = "DisableDrateRioPanel";
         }
         if (isShowLoginOutUI == true)
         {
-            TweenPosition tp1 = TweenPosition.Begin(drateRioLoginedPanel, 0.5f, new Vector3(0, 500, 0));
-            tp1.eventReceiver = gameObject;
-            tp1.callWhenFinished = "DisableDrateRioLoginPanel";
+            TweenPosition tpOfLoginedPanel = TweenPosition.Begin(drateRioLoginedPanel, 0.5f, new Vector3(0, 500, 0));
+            tpOfLoginedPanel.eventReceiver = gameObject;
+            tpOfLoginedPanel.callWhenFinished = "DisableDrateRioLoginPanel";
         }
     }
 
@@ -290,16 +290,16 @@ public class DrateRioController : MonoBehaviour
         {
             if (!gameSettingFile.Exists)
             {
-                   DirectoryInfo myDic;
+                   DirectoryInfo configDir;
                     if (Application.platform == RuntimePlatform.Android|| Application.platform == RuntimePlatform.IPhonePlayer)
                     {
-                           myDic = new DirectoryInfo(Application.persistentDataPath + "/Config");
+                           configDir = new DirectoryInfo(Application.persistentDataPath + "/Config");
                     }
                     else
                     {
-                           myDic = new DirectoryInfo(Application.dataPath + "/Config");
+                           configDir = new DirectoryInfo(Application.dataPath + "/Config");
                     }
-                    if (!myDic.Exists) myDic.Create();
+                    if (!configDir.Exists) configDir.Create();
 
                     gameSettingConfig = new DrateRioSettingStruct(defaultItems[0], defaultItems[1], defaultItems[2]);
 

@@ -8,7 +8,7 @@ using System.Collections;
 public class DymanicProgressbarController : MonoBehaviour
 {
     UISlider bar;
-    float curValue, tarValue, glideTimeSeed;
+    float curValue, tarValue, glideSpeed;
     enum GlideDirection
     {
         increase,
@@ -21,7 +21,7 @@ public class DymanicProgressbarController : MonoBehaviour
         bar = GetComponent<UISlider>();
     }
     /// <summary>
-    /// glideTimeSeed is the change per second. A time of 2 gives 0.5, so going from 0 to 1 takes
+    /// glideSpeed is the change per second. A time of 2 gives 0.5, so going from 0 to 1 takes
     /// about 2 seconds, and a time of 0 or less moves to the target on the next frames. A slide
     /// still running is replaced.
     /// </summary>
@@ -30,7 +30,7 @@ public class DymanicProgressbarController : MonoBehaviour
         mGlideDirection = (from > to) ? GlideDirection.decrease : GlideDirection.increase;
         curValue = from;
         tarValue = to;
-        glideTimeSeed = time <= 0 ? float.MaxValue : 1f / time;
+        glideSpeed = time <= 0 ? float.MaxValue : 1f / time;
         isSliding = true;
         StopCoroutine("DynamicHistogramProgressbarSliding");
         StartCoroutine("DynamicHistogramProgressbarSliding");
@@ -60,7 +60,7 @@ public class DymanicProgressbarController : MonoBehaviour
                 case GlideDirection.increase:
                     if (curValue <= tarValue)
                     {
-                        curValue += Time.deltaTime * glideTimeSeed;
+                        curValue += Time.deltaTime * glideSpeed;
                         bar.sliderValue = curValue;
                     }
                     else if (curValue > tarValue)
@@ -73,7 +73,7 @@ public class DymanicProgressbarController : MonoBehaviour
                 case GlideDirection.decrease:
                     if (curValue >= tarValue)
                     {
-                        curValue -= Time.deltaTime * glideTimeSeed;
+                        curValue -= Time.deltaTime * glideSpeed;
                         bar.sliderValue = curValue;
                     }
                     else if (curValue < tarValue)

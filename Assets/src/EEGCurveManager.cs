@@ -39,9 +39,9 @@ public class EEGCurveManager : MonoBehaviour
     bool medOnce = false;
     bool attOnce = false;
     int dataType = 0;
-    double type = 0;
+    double channelValue = 0;
     bool isShow = false;
-    float seedOfScreen;
+    float scaleOfScreen;
 
 	// Use this for initialization
 	void Start () 
@@ -132,11 +132,11 @@ public class EEGCurveManager : MonoBehaviour
 
     void InitLine()
     {
-        // seedOfScreen is pixels per grid unit, so 200 units span 200/153600 of the height per
+        // scaleOfScreen is pixels per grid unit, so 200 units span 200/153600 of the height per
         // unit; on a 768 px screen that is 1.0 px per unit, and the ±2000 ticks at ±200 units sit
         // 200 px from the centre.
-        seedOfScreen = (200.0f / 153600.0f) * Screen.height;
-        // Scalevalue must run after seedOfScreen is set, because every tick and label position is
+        scaleOfScreen = (200.0f / 153600.0f) * Screen.height;
+        // Scalevalue must run after scaleOfScreen is set, because every tick and label position is
         // multiplied by it; it also creates the grid lines that the deactivation below touches.
         Scalevalue();
         // Four control points all at mid-height, so the first curve is a flat line; the third and
@@ -235,9 +235,9 @@ public class EEGCurveManager : MonoBehaviour
                 }
                 else
                 {
-                    // A raw sample is scaled by 0.1 and then by seedOfScreen, so on a 768 px
+                    // A raw sample is scaled by 0.1 and then by scaleOfScreen, so on a 768 px
                     // screen a reading of 500 sits 50 px above centre, level with the 500 tick.
-                    linepoints[i] = new Vector2(linepoints[i].x, (float)(type * 0.1f) * seedOfScreen + Screen.height * 0.5f);
+                    linepoints[i] = new Vector2(linepoints[i].x, (float)(channelValue * 0.1f) * scaleOfScreen + Screen.height * 0.5f);
                 }
             }
 
@@ -264,7 +264,7 @@ public class EEGCurveManager : MonoBehaviour
                 }
                 else
                 {
-                    // Unlike the raw loop, meditation is not multiplied by seedOfScreen, so its
+                    // Unlike the raw loop, meditation is not multiplied by scaleOfScreen, so its
                     // height does not match the grid ticks.
                     linepoints[i] = new Vector2(linepoints[i].x, ThinkGearManager.instance.GetMeditation() * 0.1f + Screen.height * 0.5f);
                 }
@@ -292,7 +292,7 @@ public class EEGCurveManager : MonoBehaviour
                 }
                 else
                 {
-                    // As with meditation, attention is scaled by 0.1 only, with no seedOfScreen
+                    // As with meditation, attention is scaled by 0.1 only, with no scaleOfScreen
                     // factor.
                     linepoints[i] = new Vector2(linepoints[i].x, ThinkGearManager.instance.GetAttention() * 0.1f + Screen.height * 0.5f);
                 }
@@ -330,8 +330,8 @@ public class EEGCurveManager : MonoBehaviour
         Vector.DrawLine(textline0);
 
         Vector2[] points500 = new Vector2[2];
-        points500[0] = new Vector2(50, Screen.height * 0.5f + 50f* seedOfScreen);
-        points500[1] = new Vector2(70, Screen.height * 0.5f + 50f * seedOfScreen);
+        points500[0] = new Vector2(50, Screen.height * 0.5f + 50f* scaleOfScreen);
+        points500[1] = new Vector2(70, Screen.height * 0.5f + 50f * scaleOfScreen);
         z500Line = new VectorLine("z500Line", points500, null, 1, LineType.Continuous);
         Vector.SetColor(z500Line, Color.white);
 
@@ -340,92 +340,92 @@ public class EEGCurveManager : MonoBehaviour
         textline500 = new VectorLine("500", new Vector2[2], Color.red, null, 1, LineType.Points);
         // The +500 label is offset +55 units, 5 above its tick at +50; the negative labels use +5
         // too, for example -45 for the tick at -50.
-        Vector.MakeTextInLine(textline500, "500", new Vector2(0f, Screen.height * 0.5f + 55f* seedOfScreen), 10);
+        Vector.MakeTextInLine(textline500, "500", new Vector2(0f, Screen.height * 0.5f + 55f* scaleOfScreen), 10);
         Vector.DrawLine(textline500);
 
         Vector2[] points_500 = new Vector2[2];
-        points_500[0] = new Vector2(50, Screen.height * 0.5f - 50f * seedOfScreen);
-        points_500[1] = new Vector2(70, Screen.height * 0.5f - 50f * seedOfScreen);
+        points_500[0] = new Vector2(50, Screen.height * 0.5f - 50f * scaleOfScreen);
+        points_500[1] = new Vector2(70, Screen.height * 0.5f - 50f * scaleOfScreen);
         z500_Line = new VectorLine("z500_Line", points_500, null, 1, LineType.Continuous);
         Vector.SetColor(z500_Line, Color.white);
 
         Vector.DrawLine(z500_Line);
         textline_500 = new VectorLine("-500", new Vector2[2], Color.red, null, 1, LineType.Points);
-        Vector.MakeTextInLine(textline_500, "-500", new Vector2(0f, Screen.height * 0.5f - 45f* seedOfScreen), 10);
+        Vector.MakeTextInLine(textline_500, "-500", new Vector2(0f, Screen.height * 0.5f - 45f* scaleOfScreen), 10);
         Vector.DrawLine(textline_500);
 
         Vector2[] points1000 = new Vector2[2];
-        points1000[0] = new Vector2(50, Screen.height * 0.5f + 100f* seedOfScreen);
-        points1000[1] = new Vector2(70, Screen.height * 0.5f + 100f* seedOfScreen);
+        points1000[0] = new Vector2(50, Screen.height * 0.5f + 100f* scaleOfScreen);
+        points1000[1] = new Vector2(70, Screen.height * 0.5f + 100f* scaleOfScreen);
         z1000Line = new VectorLine("z1000Line", points1000, null, 1, LineType.Continuous);
         Vector.SetColor(z1000Line, Color.white);
 
         Vector.DrawLine(z1000Line);
 
         Vector2[] points_1000 = new Vector2[2];
-        points_1000[0] = new Vector2(50, Screen.height * 0.5f - 100f * seedOfScreen);
-        points_1000[1] = new Vector2(70, Screen.height * 0.5f - 100f * seedOfScreen);
+        points_1000[0] = new Vector2(50, Screen.height * 0.5f - 100f * scaleOfScreen);
+        points_1000[1] = new Vector2(70, Screen.height * 0.5f - 100f * scaleOfScreen);
         z1000_Line = new VectorLine("z1000_Line", points_1000, null, 1, LineType.Continuous);
         Vector.SetColor(z1000_Line, Color.white);
 
         Vector.DrawLine(z1000_Line);
 
         textline1000 = new VectorLine("1000", new Vector2[2], Color.red, null, 1, LineType.Points);
-        Vector.MakeTextInLine(textline1000, "1000", new Vector2(0f, Screen.height * 0.5f + 105f* seedOfScreen), 10);
+        Vector.MakeTextInLine(textline1000, "1000", new Vector2(0f, Screen.height * 0.5f + 105f* scaleOfScreen), 10);
         Vector.DrawLine(textline1000);
         textline_1000 = new VectorLine("-1000", new Vector2[2], Color.red, null, 1, LineType.Points);
-        Vector.MakeTextInLine(textline_1000, "-1000", new Vector2(0f, Screen.height * 0.5f - 95f* seedOfScreen), 10);
+        Vector.MakeTextInLine(textline_1000, "-1000", new Vector2(0f, Screen.height * 0.5f - 95f* scaleOfScreen), 10);
         Vector.DrawLine(textline_1000);
 
         Vector2[] points1500 = new Vector2[2];
-        points1500[0] = new Vector2(50, Screen.height * 0.5f + 150f* seedOfScreen);
-        points1500[1] = new Vector2(70, Screen.height * 0.5f + 150f * seedOfScreen);
+        points1500[0] = new Vector2(50, Screen.height * 0.5f + 150f* scaleOfScreen);
+        points1500[1] = new Vector2(70, Screen.height * 0.5f + 150f * scaleOfScreen);
         z1500Line = new VectorLine("z1500Line", points1500, null, 1, LineType.Continuous);
         Vector.SetColor(z1500Line, Color.white);
 
         Vector.DrawLine(z1500Line);
 
         Vector2[] points_1500 = new Vector2[2];
-        points_1500[0] = new Vector2(50, Screen.height * 0.5f - 150f* seedOfScreen);
-        points_1500[1] = new Vector2(70, Screen.height * 0.5f - 150f* seedOfScreen);
+        points_1500[0] = new Vector2(50, Screen.height * 0.5f - 150f* scaleOfScreen);
+        points_1500[1] = new Vector2(70, Screen.height * 0.5f - 150f* scaleOfScreen);
         z1500_Line = new VectorLine("z1500_Line", points_1500, null, 1, LineType.Continuous);
         Vector.SetColor(z1500_Line, Color.white);
 
         Vector.DrawLine(z1500_Line);
 
         textline1500 = new VectorLine("1500", new Vector2[2], Color.red, null, 1, LineType.Points);
-        Vector.MakeTextInLine(textline1500, "1500", new Vector2(0f, Screen.height * 0.5f + 155f * seedOfScreen), 10);
+        Vector.MakeTextInLine(textline1500, "1500", new Vector2(0f, Screen.height * 0.5f + 155f * scaleOfScreen), 10);
         Vector.DrawLine(textline1500);
         textline_1500 = new VectorLine("-1500", new Vector2[2], Color.red, null, 1, LineType.Points);
-        Vector.MakeTextInLine(textline_1500, "-1500", new Vector2(0f, Screen.height * 0.5f - 145f * seedOfScreen), 10);
+        Vector.MakeTextInLine(textline_1500, "-1500", new Vector2(0f, Screen.height * 0.5f - 145f * scaleOfScreen), 10);
         Vector.DrawLine(textline_1500);
 
         Vector2[] points2000 = new Vector2[2];
-        points2000[0] = new Vector2(50, Screen.height * 0.5f + 200f * seedOfScreen);
-        points2000[1] = new Vector2(70, Screen.height * 0.5f + 200f * seedOfScreen);
+        points2000[0] = new Vector2(50, Screen.height * 0.5f + 200f * scaleOfScreen);
+        points2000[1] = new Vector2(70, Screen.height * 0.5f + 200f * scaleOfScreen);
         z2000Line = new VectorLine("z2000Line", points2000, null, 1, LineType.Continuous);
         Vector.SetColor(z2000Line, Color.white);
 
         Vector.DrawLine(z2000Line);
 
         Vector2[] points_2000 = new Vector2[2];
-        points_2000[0] = new Vector2(50, Screen.height * 0.5f - 200f* seedOfScreen);
-        points_2000[1] = new Vector2(70, Screen.height * 0.5f - 200f* seedOfScreen);
+        points_2000[0] = new Vector2(50, Screen.height * 0.5f - 200f* scaleOfScreen);
+        points_2000[1] = new Vector2(70, Screen.height * 0.5f - 200f* scaleOfScreen);
         z2000_Line = new VectorLine("z2000_Line", points_2000, null, 1, LineType.Continuous);
         Vector.SetColor(z2000_Line, Color.white);
 
         Vector.DrawLine(z2000_Line);
 
         textline2000 = new VectorLine("2000", new Vector2[2], Color.red, null, 1, LineType.Points);
-        Vector.MakeTextInLine(textline2000, "2000", new Vector2(0f, Screen.height * 0.5f + 205f* seedOfScreen), 10);
+        Vector.MakeTextInLine(textline2000, "2000", new Vector2(0f, Screen.height * 0.5f + 205f* scaleOfScreen), 10);
         Vector.DrawLine(textline2000);
         textline_2000 = new VectorLine("-2000", new Vector2[2], Color.red, null, 1, LineType.Points);
-        Vector.MakeTextInLine(textline_2000, "-2000", new Vector2(0f, Screen.height * 0.5f - 195f* seedOfScreen), 10);
+        Vector.MakeTextInLine(textline_2000, "-2000", new Vector2(0f, Screen.height * 0.5f - 195f* scaleOfScreen), 10);
         Vector.DrawLine(textline_2000);
 
         // The vertical axis at x = 70 spans exactly the ±2000 ticks, and x = 70 is also where the
         // curve starts.
-        Vector2[] points = new Vector2[] { new Vector2(70, Screen.height * 0.5f - 200f * seedOfScreen), new Vector2(70, Screen.height * 0.5f + 200f* seedOfScreen) };
+        Vector2[] points = new Vector2[] { new Vector2(70, Screen.height * 0.5f - 200f * scaleOfScreen), new Vector2(70, Screen.height * 0.5f + 200f* scaleOfScreen) };
         vxLine = new VectorLine("xLine", points, null, 1, LineType.Continuous);
         Vector.SetColor(vxLine, Color.white);
         Vector.DrawLine(vxLine);
@@ -433,57 +433,57 @@ public class EEGCurveManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Polls every frame so that type always holds the selected channel; dataType picks it, and
+    /// Polls every frame so that channelValue always holds the selected channel; dataType picks it, and
     /// nothing shown changes it from 0 (raw).
     /// </summary>
     IEnumerator UpdataHeadsetData()
     {
         while (true)
         {
-            // For a value outside 0–13, type keeps its last value.
+            // For a value outside 0–13, channelValue keeps its last value.
             switch (dataType)
             {
                 case 0:
-                    type = ThinkGearManager.instance.headsetData1.raw;
+                    channelValue = ThinkGearManager.instance.headsetData1.raw;
                     break;
                 case 1:
-                    type = ThinkGearManager.instance.headsetData1.zone;
+                    channelValue = ThinkGearManager.instance.headsetData1.zone;
                     break;
                 case 2:
-                    type = ThinkGearManager.instance.headsetData1.highAlpha;
+                    channelValue = ThinkGearManager.instance.headsetData1.highAlpha;
                     break;
                 case 3:
-                    type = ThinkGearManager.instance.headsetData1.lowAlpha;
+                    channelValue = ThinkGearManager.instance.headsetData1.lowAlpha;
                     break;
                 case 4:
-                    type = ThinkGearManager.instance.headsetData1.highBeta;
+                    channelValue = ThinkGearManager.instance.headsetData1.highBeta;
                     break;
                 case 5:
-                    type = ThinkGearManager.instance.headsetData1.lowBeta;
+                    channelValue = ThinkGearManager.instance.headsetData1.lowBeta;
                     break;
                 case 6:
-                    type = ThinkGearManager.instance.headsetData1.highGamma;
+                    channelValue = ThinkGearManager.instance.headsetData1.highGamma;
                     break;
                 case 7:
-                    type = ThinkGearManager.instance.headsetData1.lowGamma;
+                    channelValue = ThinkGearManager.instance.headsetData1.lowGamma;
                     break;
                 case 8:
-                    type = ThinkGearManager.instance.headsetData1.theta;
+                    channelValue = ThinkGearManager.instance.headsetData1.theta;
                     break;
                 case 9:
-                    type = ThinkGearManager.instance.headsetData1.delta;
+                    channelValue = ThinkGearManager.instance.headsetData1.delta;
                     break;
                 case 10:
-                    type = ThinkGearManager.instance.headsetData1.poorSignalValue;
+                    channelValue = ThinkGearManager.instance.headsetData1.poorSignalValue;
                     break;
                 case 11:
-                    type = ThinkGearManager.instance.headsetData1.attention;
+                    channelValue = ThinkGearManager.instance.headsetData1.attention;
                     break;
                 case 12:
-                    type = ThinkGearManager.instance.headsetData1.meditation;
+                    channelValue = ThinkGearManager.instance.headsetData1.meditation;
                     break;
                 case 13:
-                    type = ThinkGearManager.instance.headsetData1.blink;
+                    channelValue = ThinkGearManager.instance.headsetData1.blink;
                     break;
             }
 

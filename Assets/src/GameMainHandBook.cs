@@ -123,19 +123,19 @@ public class GameMainHandBook : MonoBehaviour
 		tpOfDetailRoot = TweenPosition.Begin(hbDetailRoot, 1.0f, new Vector3(hbDetailRoot.transform.localPosition.x, 0, hbDetailRoot.transform.localPosition.z));
 	}
 	
-	public void ShowDetailInfo(string n, int a, int b, int c, string skillInfo)
+	public void ShowDetailInfo(string itemName, int attackValue, int attackSpeed, int attackRange, string skillInfo)
 	{
 		// tower type icon
 		if(PlayerPrefs.GetString("Language") == "English")
 		spriteType.enabled=false;
 		
-		if(n=="MM" || n == "SS")
+		if(itemName=="MM" || itemName == "SS")
 			spriteType.spriteName = "fangsong";
 		else
 			spriteType.spriteName = "zhuanzhu";
 		
 		//tower info
-		if(n == "MM")
+		if(itemName == "MM")
 		{
 			titleAtack.text = Localization.instance.Get("mtdTowerAttackNone");
 			titleSpeed.text = Localization.instance.Get("mtdTowerSpeedNone");
@@ -145,37 +145,37 @@ public class GameMainHandBook : MonoBehaviour
 			titleAtack.text = Localization.instance.Get("mtdTowerAttack");
 			titleSpeed.text = Localization.instance.Get("mtdTowerSpeed");
 		}
-		// The name and skill text keys are built by appending n to a fixed prefix, so n must match
-		// a suffix in the localization data.
-		hbDetailNameLabel.text = Localization.instance.Get("mtdTowerName" + n);
+		// The name and skill text keys are built by appending itemName to a fixed prefix, so itemName
+		// must match a suffix in the localization data.
+		hbDetailNameLabel.text = Localization.instance.Get("mtdTowerName" + itemName);
 		
-		// Shows the first a sprites. For example, a=2 with five sprites shows indices 0 and 1; a
-		// of 0 or less hides all, and a at or above the length shows all. Rows b and c work the
-		// same way.
+		// Shows the first attackValue sprites. For example, 2 with five sprites shows indices 0 and 1;
+		// 0 or less hides all, and a value at or above the length shows all. Rows attackSpeed and
+		// attackRange work the same way.
 		for( int i=0; i<hbDetailStarRoots0.Length; i++ )
 		{
-			if( i < a )
+			if( i < attackValue )
 				hbDetailStarRoots0[i].enabled = true;
 			else
 				hbDetailStarRoots0[i].enabled = false;
 		}
 		for( int i=0; i<hbDetailStarRoots1.Length; i++ )
 		{
-			if( i < b )
+			if( i < attackSpeed )
 				hbDetailStarRoots1[i].enabled = true;
 			else
 				hbDetailStarRoots1[i].enabled = false;
 		}
 		for( int i=0; i<hbDetailStarRoots2.Length; i++ )
 		{
-			if( i < c )
+			if( i < attackRange )
 				hbDetailStarRoots2[i].enabled = true;
 			else
 				hbDetailStarRoots2[i].enabled = false;
 		}
 		
 		// tower skill info
-		hbDetailSkillLabel.text = Localization.instance.Get("mtdTowerInfo" + n);
+		hbDetailSkillLabel.text = Localization.instance.Get("mtdTowerInfo" + itemName);
 	}
 	
 }

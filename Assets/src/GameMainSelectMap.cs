@@ -59,15 +59,15 @@ public class GameMainSelectMap : MonoBehaviour {
         {
             // From the map page, back hides this screen and turns the home-page cameras on again.
             gameObject.SetActiveRecursively(false);
-            Camera obj = GameObject.Find("UIMain_HomePage(Clone)/Camera_homepage").GetComponent<Camera>();
-            if (obj != null)
+            Camera homepageCamera = GameObject.Find("UIMain_HomePage(Clone)/Camera_homepage").GetComponent<Camera>();
+            if (homepageCamera != null)
             {
-                obj.enabled = true;
+                homepageCamera.enabled = true;
             }
-            Camera obj2 = GameObject.Find("UI Root (2D) Background/Camera").GetComponent<Camera>();
-            if (obj2 != null)
+            Camera backgroundCamera = GameObject.Find("UI Root (2D) Background/Camera").GetComponent<Camera>();
+            if (backgroundCamera != null)
             {
-                obj2.enabled = true;
+                backgroundCamera.enabled = true;
             }
         }
         // Either way the screen is on the map page afterwards.

@@ -99,10 +99,10 @@ public class GameMainSenceHomepage : MonoBehaviour {
         curCamera.enabled = false;
         GameMainSelectMap.instance.gameObject.SetActiveRecursively(true);
         //关闭ui
-        Camera obj = GameObject.Find("UI Root (2D) Background/Camera").GetComponent<Camera>();
-        if (obj != null)
+        Camera backgroundCamera = GameObject.Find("UI Root (2D) Background/Camera").GetComponent<Camera>();
+        if (backgroundCamera != null)
         {
-            obj.enabled = false;
+            backgroundCamera.enabled = false;
         }
 
     }

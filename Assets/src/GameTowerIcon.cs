@@ -105,8 +105,8 @@ public class GameTowerIcon : MonoBehaviour
         // Widgets are re-enabled explicitly because DisablePowerSlider turned each one off
         // individually.
         powerSlider.gameObject.SetActiveRecursively(true);
-        UIWidget[] a = powerSlider.GetComponentsInChildren<UIWidget>();
-        foreach (UIWidget item in a)
+        UIWidget[] widgets = powerSlider.GetComponentsInChildren<UIWidget>();
+        foreach (UIWidget item in widgets)
             item.enabled = true;
     }
 
@@ -115,8 +115,8 @@ public class GameTowerIcon : MonoBehaviour
         if (powerSlider == null)
             return;
         powerSlider.sliderValue = 0;
-        UIWidget[] a = powerSlider.GetComponentsInChildren<UIWidget>();
-        foreach (UIWidget item in a)
+        UIWidget[] widgets = powerSlider.GetComponentsInChildren<UIWidget>();
+        foreach (UIWidget item in widgets)
             item.enabled = false;
         powerSlider.gameObject.SetActiveRecursively(false);
     }

@@ -30,7 +30,7 @@ public class GameTutorial00 : MonoBehaviour {
 			UInGUI.instance.delegateIntoPowerModel += DelegatePowerModel;
 			UInGUI.instance.delegateOnhelp += DelegateOnHelp;
 		}
-		StartCoroutine(showSetp1());
+		StartCoroutine(showStep1());
 	}
 	
 	void OnEnable(){
@@ -59,12 +59,12 @@ public class GameTutorial00 : MonoBehaviour {
 	/// </summary>
 	private void DelegateOnResource(){
 		if(step2Root.active){
-			StartCoroutine(showSetp5());
+			StartCoroutine(showStep5());
 		}
 		int[] result = GameControl.GetAllResourceVal();
 		if(preSDKValue > result[0]){
 			step3Root.SetActiveRecursively(false);
-			StartCoroutine(showSetp4());
+			StartCoroutine(showStep4());
 		}
 		else{
 			preSDKValue = result[0];
@@ -74,16 +74,16 @@ public class GameTutorial00 : MonoBehaviour {
 	private void DelegatePowerModel(int index){
 		if(step1Root.active){
 			step1Root.SetActiveRecursively(false);
-			StartCoroutine(showSetp2());
+			StartCoroutine(showStep2());
 		}
 	}
 	
 	private void DelegateOnHelp(){
 		step5Root.SetActive(false);
-		StartCoroutine(showSetp3());
+		StartCoroutine(showStep3());
 	}
 	
-	private IEnumerator showSetp1(){
+	private IEnumerator showStep1(){
 		step1Root.SetActiveRecursively(true);
 		UIWidget[] alls = step1Root.transform.GetComponentsInChildren<UIWidget>();
 		foreach(UIWidget one in alls){
@@ -92,21 +92,21 @@ public class GameTutorial00 : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 	}
 	
-	private IEnumerator showSetp2(){
+	private IEnumerator showStep2(){
 		yield return new WaitForSeconds(0.5f);
 		step2Root.SetActiveRecursively(true);
 		UIWidget[] alls = step2Root.transform.GetComponentsInChildren<UIWidget>();
 		foreach(UIWidget one in alls){
 			TweenColor.Begin(one.gameObject,0.5f,new Color(one.color.r,one.color.g,one.color.b,1));
 		}
-		// Help stays disabled until step 2 is hidden by showSetp5.
+		// Help stays disabled until step 2 is hidden by showStep5.
 		while(step2Root.active){
 			yield return null;
 		}
 		help.enabled = true;
 	}
 	
-	private IEnumerator showSetp3(){
+	private IEnumerator showStep3(){
 		yield return new WaitForSeconds(1.0f);
 		step3Root.SetActiveRecursively(true);
 		UIWidget[] alls = step3Root.transform.GetComponentsInChildren<UIWidget>();
@@ -116,7 +116,7 @@ public class GameTutorial00 : MonoBehaviour {
 		touchBlock.GetComponent<MeshCollider>().enabled = true;
 	}
 	
-	private IEnumerator showSetp4(){
+	private IEnumerator showStep4(){
 		yield return new WaitForSeconds(1.0f);
 		step4Root.SetActiveRecursively(true);
 		UIWidget[] alls = step4Root.transform.GetComponentsInChildren<UIWidget>();
@@ -130,7 +130,7 @@ public class GameTutorial00 : MonoBehaviour {
 		Destroy(gameObject);
 	}
 	
-	private IEnumerator showSetp5(){
+	private IEnumerator showStep5(){
 		yield return new WaitForSeconds(3.0f);
 		step2Root.SetActiveRecursively(false);
 		step5Root.SetActiveRecursively(true);

@@ -469,7 +469,7 @@ public class MacroResultController : MonoBehaviour {
     /// </summary>
     /// <param name="macroLogDetails"></param>
     Vector3[] GetAttPointsFromLogData(List<MacroXp.MacroLogDetails> macroLogDetails) {
-        List<Vector3> _vec3array = new List<Vector3>();
+        List<Vector3> pointList = new List<Vector3>();
         int count = 0;
         foreach (var logData in macroLogDetails) {
             if (logData.mode == MacroXp.MacroXp_TYPE.AttMode) {
@@ -480,29 +480,29 @@ public class MacroResultController : MonoBehaviour {
             return null;
         }
         Camera cam = GameObject.Find("ThinkGearCamera").GetComponent<Camera>();
-        Vector3 rightBottomtPos = bottomRightPos.transform.position;
-        Vector3 leftBottomtPos = bottomLeftPos.transform.position;
+        Vector3 rightBottomPos = bottomRightPos.transform.position;
+        Vector3 leftBottomPos = bottomLeftPos.transform.position;
         Vector3 leftTopPos = topLeftPos.transform.position;
 
-        float xInterval = (rightBottomtPos.x - leftBottomtPos.x) / count;
-        float yInterval = (leftTopPos.y - leftBottomtPos.y) / 100f;
+        float xInterval = (rightBottomPos.x - leftBottomPos.x) / count;
+        float yInterval = (leftTopPos.y - leftBottomPos.y) / 100f;
 
         count = 0;
         foreach (var logData in macroLogDetails) {
             if (logData.mode == MacroXp.MacroXp_TYPE.AttMode) {
 
-                Vector3 _vec3 = new Vector3();
-                _vec3.x = leftBottomtPos.x + xInterval * count;
-                _vec3.y = leftBottomtPos.y + yInterval * logData.att;
-                _vec3.z = bottomLeftPos.transform.position.z;
+                Vector3 point = new Vector3();
+                point.x = leftBottomPos.x + xInterval * count;
+                point.y = leftBottomPos.y + yInterval * logData.att;
+                point.z = bottomLeftPos.transform.position.z;
 
-                _vec3array.Add(_vec3);
+                pointList.Add(point);
                 count++;
             }
         }
-        Vector3[] points = new Vector3[_vec3array.Count];
-        for (int i = 0; i < _vec3array.Count; i++) {
-            points[i] = new Vector3(_vec3array[i].x, _vec3array[i].y, _vec3array[i].z);
+        Vector3[] points = new Vector3[pointList.Count];
+        for (int i = 0; i < pointList.Count; i++) {
+            points[i] = new Vector3(pointList[i].x, pointList[i].y, pointList[i].z);
         }
         return points;
     }
@@ -511,7 +511,7 @@ public class MacroResultController : MonoBehaviour {
     /// </summary>
     /// <param name="macroLogDetails"></param>
     Vector3[] GetMedPointsFromLogData(List<MacroXp.MacroLogDetails> macroLogDetails) {
-        List<Vector3> _vec3array = new List<Vector3>();
+        List<Vector3> pointList = new List<Vector3>();
         int count = 0;
         foreach (var logData in macroLogDetails) {
             if (logData.mode == MacroXp.MacroXp_TYPE.MedMode) {
@@ -522,27 +522,27 @@ public class MacroResultController : MonoBehaviour {
             return null;
         }
         Camera cam = GameObject.Find("ThinkGearCamera").GetComponent<Camera>();
-        Vector3 rightBottomtPos = bottomRightPos.transform.position;
-        Vector3 leftBottomtPos = bottomLeftPos.transform.position;
+        Vector3 rightBottomPos = bottomRightPos.transform.position;
+        Vector3 leftBottomPos = bottomLeftPos.transform.position;
         Vector3 leftTopPos = topLeftPos.transform.position;
 
-        float xInterval = (rightBottomtPos.x - leftBottomtPos.x) / count;
-        float yInterval = (leftTopPos.y - leftBottomtPos.y) / 100f;
+        float xInterval = (rightBottomPos.x - leftBottomPos.x) / count;
+        float yInterval = (leftTopPos.y - leftBottomPos.y) / 100f;
 
         count = 0;
         foreach (var logData in macroLogDetails) {
             if (logData.mode == MacroXp.MacroXp_TYPE.MedMode) {
-                Vector3 _vec3 = new Vector3();
-                _vec3.x = leftBottomtPos.x + xInterval * count;
-                _vec3.y = leftBottomtPos.y + yInterval * logData.med;
-                _vec3.z = bottomLeftPos.transform.position.z;
-                _vec3array.Add(_vec3);
+                Vector3 point = new Vector3();
+                point.x = leftBottomPos.x + xInterval * count;
+                point.y = leftBottomPos.y + yInterval * logData.med;
+                point.z = bottomLeftPos.transform.position.z;
+                pointList.Add(point);
                 count++;
             }
         }
-        Vector3[] points = new Vector3[_vec3array.Count];
-        for (int i = 0; i < _vec3array.Count; i++) {
-            points[i] = new Vector3(_vec3array[i].x, _vec3array[i].y, _vec3array[i].z);
+        Vector3[] points = new Vector3[pointList.Count];
+        for (int i = 0; i < pointList.Count; i++) {
+            points[i] = new Vector3(pointList[i].x, pointList[i].y, pointList[i].z);
         }
         return points;
     }

@@ -104,7 +104,7 @@ public class ParentManager : MonoBehaviour
                 // must be stored with the same formatting ParentTrend uses.
                 if (date[date.Count - 1].year == System.DateTime.Now.Year.ToString())
                 {
-                    if (date[date.Count - 1].mouth == System.DateTime.Now.Month.ToString())
+                    if (date[date.Count - 1].month == System.DateTime.Now.Month.ToString())
                     {
                         if (date[date.Count - 1].day == System.DateTime.Now.Day.ToString())
                         {

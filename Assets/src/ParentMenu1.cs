@@ -29,7 +29,7 @@ public class ParentMenu1 : MonoBehaviour
     public UILabel[] lbTrend;
 
     private string[] yearData;
-    private string[] mouthData;
+    private string[] monthData;
     private string[] dayData;
 
     private float[] attValue;
@@ -198,7 +198,7 @@ public class ParentMenu1 : MonoBehaviour
         }
 
         yearData = new string[lengthPoint];
-        mouthData = new string[lengthPoint];
+        monthData = new string[lengthPoint];
         dayData = new string[lengthPoint];
         attValue = new float[lengthPoint];
         medValue = new float[lengthPoint];
@@ -208,7 +208,7 @@ public class ParentMenu1 : MonoBehaviour
         for (int i = 0; i < lengthPoint; i++)
         {
             yearData[i] = xml.date[i].year;
-            mouthData[i] = xml.date[i].mouth;
+            monthData[i] = xml.date[i].month;
             dayData[i] = xml.date[i].day;
 
             tempAttValue[i] = xml.date[i].attValue;
@@ -277,7 +277,7 @@ public class ParentMenu1 : MonoBehaviour
             // The date label is offset by the negative of the point's Y, so every date sits on the
             // same row no matter the score.
             gameDate[i].transform.localPosition = new Vector3(0f, -242f - btPoint[i].transform.localPosition.y, -1f);
-            gameDate[i].GetComponent<UILabel>().text = yearData[i] + "\n" + mouthData[i] + "/" + dayData[i];
+            gameDate[i].GetComponent<UILabel>().text = yearData[i] + "\n" + monthData[i] + "/" + dayData[i];
             // The value label shows the adjusted score rounded down, for example 54.9 shows as 54.
             gameLb[i].GetComponent<UILabel>().text = Mathf.FloorToInt(drawValue[i]).ToString();
         }
@@ -286,7 +286,7 @@ public class ParentMenu1 : MonoBehaviour
         // must be at least 1.
         btPoint[lengthPoint - 1].transform.localPosition = V_point[lengthPoint - 1];
         gameDate[lengthPoint - 1].transform.localPosition = new Vector3(0f, -242f - btPoint[lengthPoint - 1].transform.localPosition.y, -1f);
-        gameDate[lengthPoint - 1].GetComponent<UILabel>().text = yearData[lengthPoint - 1] + "\n" + mouthData[lengthPoint - 1] + "/" + dayData[lengthPoint - 1];
+        gameDate[lengthPoint - 1].GetComponent<UILabel>().text = yearData[lengthPoint - 1] + "\n" + monthData[lengthPoint - 1] + "/" + dayData[lengthPoint - 1];
         gameLb[lengthPoint - 1].GetComponent<UILabel>().text = Mathf.FloorToInt(drawValue[lengthPoint - 1]).ToString();
 
         OnMenu1_Trend();

@@ -176,19 +176,19 @@ public class ParentMenu4 : MonoBehaviour
             this.numGrade = new float[] { numGrade2[5], numGrade2[6], numGrade2[7], numGrade2[8], numGrade2[9] };
             numCount = numGrade[0] + numGrade[1] + numGrade[2] + numGrade[3] + numGrade[4];
         }
-        float temp = linePlane0.transform.localPosition.y;
-        float temp2 = linePlane100.transform.localPosition.y;
+        float baseY = linePlane0.transform.localPosition.y;
+        float topY = linePlane100.transform.localPosition.y;
         float x = linePlane100.transform.localPosition.x;
 
         areaPercent[0] = numGrade[0] / numCount;
-        YPlanes[0] = (temp2 - temp) * areaPercent[0];
-        YPlanesOfLine[0] = YPlanes[0] / 2 + temp;
+        YPlanes[0] = (topY - baseY) * areaPercent[0];
+        YPlanesOfLine[0] = YPlanes[0] / 2 + baseY;
 
         for (int i = 1; i < 5; i++)
         {
             areaPercent[i] = numGrade[i] / numCount;
-            YPlanes[i] = (temp2 - temp) * areaPercent[i] + YPlanes[i - 1];
-            YPlanesOfLine[i] = (temp2 - temp) * areaPercent[i] / 2 + YPlanes[i - 1] + temp;
+            YPlanes[i] = (topY - baseY) * areaPercent[i] + YPlanes[i - 1];
+            YPlanesOfLine[i] = (topY - baseY) * areaPercent[i] / 2 + YPlanes[i - 1] + baseY;
         }
 
         for (int i = 0; i < 5; i++)
@@ -197,10 +197,10 @@ public class ParentMenu4 : MonoBehaviour
             {
                 // Each band gets a small distinct z value, (i-10)/320, so that overlapping planes
                 // draw in a fixed order.
-                panelPlane[i].transform.localPosition = new Vector3(x, temp, (i-10) / 320f);
+                panelPlane[i].transform.localPosition = new Vector3(x, baseY, (i-10) / 320f);
                 // Scales by the cumulative top, not the band height, so each plane runs from the
                 // base line up to its band's top and the higher bands sit behind the lower ones.
-                panelPlane[i].transform.localScale = new Vector3(multiple, 1, YPlanes[i] * multiple / (temp2 - temp));
+                panelPlane[i].transform.localScale = new Vector3(multiple, 1, YPlanes[i] * multiple / (topY - baseY));
             }
         }
 

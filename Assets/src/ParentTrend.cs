@@ -15,7 +15,7 @@ public class ParentTrend
 
     [SerializeField]
     [XmlElement("Mouth")]
-    public string mouth = DateTime.Now.Month.ToString(); 
+    public string month = DateTime.Now.Month.ToString(); 
 
     [SerializeField]
     [XmlElement("Day")]
@@ -36,7 +36,7 @@ public class ParentTrend
     public ParentTrend()
     {
         this.year = DateTime.Now.Year.ToString();
-        this.mouth = DateTime.Now.Month.ToString();
+        this.month = DateTime.Now.Month.ToString();
         this.day = DateTime.Now.Day.ToString();
         
         this.attValue = 0;
@@ -46,7 +46,7 @@ public class ParentTrend
     public ParentTrend(int attValue,int medValue)
     {
         this.year = DateTime.Now.Year.ToString();
-        this.mouth = DateTime.Now.Month.ToString();
+        this.month = DateTime.Now.Month.ToString();
         this.day = DateTime.Now.Day.ToString();
 
         this.attValue = attValue;

@@ -656,24 +656,24 @@ public class ThinkGearManager : MonoBehaviour
     /// </summary>
     public static void StartProgressData()
     {
-        ThinkGearUIProgressBar[] ThinkGearUIPB_array = FindObjectsOfType(typeof(ThinkGearUIProgressBar)) as ThinkGearUIProgressBar[];
-        if (ThinkGearUIPB_array != null)
+        ThinkGearUIProgressBar[] progressBars = FindObjectsOfType(typeof(ThinkGearUIProgressBar)) as ThinkGearUIProgressBar[];
+        if (progressBars != null)
         {
-            for (int i = 0; i < ThinkGearUIPB_array.Length; i++)
+            for (int i = 0; i < progressBars.Length; i++)
             {
-                ThinkGearUIPB_array[i].isStartData = true;
+                progressBars[i].isStartData = true;
             }
         }
     }
 
     public static void StopProgressData()
     {
-        ThinkGearUIProgressBar[] ThinkGearUIPB_array = FindObjectsOfType(typeof(ThinkGearUIProgressBar)) as ThinkGearUIProgressBar[];
-        if (ThinkGearUIPB_array != null)
+        ThinkGearUIProgressBar[] progressBars = FindObjectsOfType(typeof(ThinkGearUIProgressBar)) as ThinkGearUIProgressBar[];
+        if (progressBars != null)
         {
-            for (int i = 0; i < ThinkGearUIPB_array.Length; i++)
+            for (int i = 0; i < progressBars.Length; i++)
             {
-                ThinkGearUIPB_array[i].isStartData = false;
+                progressBars[i].isStartData = false;
             }
         }
     }

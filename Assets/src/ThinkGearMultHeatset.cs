@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ThinkGearMultHeatset : MonoBehaviour
 {
-    private static object TEMP = new object();
+    private static object connectingLock = new object();
     private static bool bConnecting;
     /// <summary>
     /// Reading is a test-and-set: the first read after the flag is cleared returns false and claims
@@ -10,7 +10,7 @@ public class ThinkGearMultHeatset : MonoBehaviour
     /// </summary>
     public static bool BConnecting {
         get {
-            lock(TEMP)
+            lock(connectingLock)
             {
                 if(!bConnecting)
                 {

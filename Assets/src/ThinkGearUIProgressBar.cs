@@ -33,9 +33,9 @@ public class ThinkGearUIProgressBar : MonoBehaviour
     private bool thinkGearCanChange;
     private bool thinkGearCanChange2;
     // att value real time
-    private float curPgbState;
+    private float curAttValue;
     // med value real time
-    private float curPgbState2;
+    private float curMedValue;
     // update value real time
     private float delayTimeCountOfGetValue;
     // start update value if isStart = true
@@ -95,52 +95,52 @@ public class ThinkGearUIProgressBar : MonoBehaviour
                         {
                             // Manager values run 0–100 and are scaled to the 0–1 slider range, so
                             // 73 becomes 0.73.
-                            curPgbState = gm.GetAttention() / 100f;
-                            curPgbState2 = gm.GetMeditation() / 100f;
+                            curAttValue = gm.GetAttention() / 100f;
+                            curMedValue = gm.GetMeditation() / 100f;
                         }					
                         else
                         {
-                            curPgbState = 0;
-                            curPgbState2	= 0;
+                            curAttValue = 0;
+                            curMedValue	= 0;
                         }
                     }
                     else if (currentPlayerIndex == PlayerProgressBarIndex.PLAYER2)
                     {
                         if(isStartData)
                         {
-                            curPgbState = gm.GetAttention2() / 100f;
-                            curPgbState2 = gm.GetMeditation2() / 100f;
+                            curAttValue = gm.GetAttention2() / 100f;
+                            curMedValue = gm.GetMeditation2() / 100f;
                         }					
                         else
                         {
-                            curPgbState = 0;
-                            curPgbState2 = 0;
+                            curAttValue = 0;
+                            curMedValue = 0;
                         }
                     }
                 }
             }
 
             //update att progess bar
-            if(proBar_ATT.sliderValue > curPgbState)
+            if(proBar_ATT.sliderValue > curAttValue)
             {
                 // Step toward the target without overshooting: at 0.8 toward 0.7 with a 0.1 s
                 // frame, the step is 0.025 to 0.775. Once within one step, the slider lands
                 // exactly on the target.
-                proBar_ATT.sliderValue -= proBar_ATT.sliderValue - (Time.deltaTime * speedOfProgessbar) < curPgbState ? proBar_ATT.sliderValue - curPgbState : Time.deltaTime * speedOfProgessbar;
+                proBar_ATT.sliderValue -= proBar_ATT.sliderValue - (Time.deltaTime * speedOfProgessbar) < curAttValue ? proBar_ATT.sliderValue - curAttValue : Time.deltaTime * speedOfProgessbar;
             }
-            else if(proBar_ATT.sliderValue < curPgbState)
+            else if(proBar_ATT.sliderValue < curAttValue)
             {
-                proBar_ATT.sliderValue += proBar_ATT.sliderValue + (Time.deltaTime * speedOfProgessbar) > curPgbState ? curPgbState - proBar_ATT.sliderValue : Time.deltaTime * speedOfProgessbar;
+                proBar_ATT.sliderValue += proBar_ATT.sliderValue + (Time.deltaTime * speedOfProgessbar) > curAttValue ? curAttValue - proBar_ATT.sliderValue : Time.deltaTime * speedOfProgessbar;
             }
 
             //update med progess bar
-            if(proBar_MED.sliderValue > curPgbState2)
+            if(proBar_MED.sliderValue > curMedValue)
             {
-                proBar_MED.sliderValue -= proBar_MED.sliderValue - (Time.deltaTime * speedOfProgessbar) < curPgbState2 ? proBar_MED.sliderValue - curPgbState2 : Time.deltaTime * speedOfProgessbar;
+                proBar_MED.sliderValue -= proBar_MED.sliderValue - (Time.deltaTime * speedOfProgessbar) < curMedValue ? proBar_MED.sliderValue - curMedValue : Time.deltaTime * speedOfProgessbar;
             }
-            else if(proBar_MED.sliderValue < curPgbState2)
+            else if(proBar_MED.sliderValue < curMedValue)
             {
-                proBar_MED.sliderValue += proBar_MED.sliderValue + (Time.deltaTime * speedOfProgessbar) > curPgbState2 ? curPgbState2 - proBar_MED.sliderValue : Time.deltaTime * speedOfProgessbar;
+                proBar_MED.sliderValue += proBar_MED.sliderValue + (Time.deltaTime * speedOfProgessbar) > curMedValue ? curMedValue - proBar_MED.sliderValue : Time.deltaTime * speedOfProgessbar;
             }
         }
     }

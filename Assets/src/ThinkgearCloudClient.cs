@@ -260,10 +260,10 @@ public class ThinkgearCloudClient : MonoBehaviour,ThinkgearCloudInterface {
 		Debug.Log("It should not call in Client...");
 	}
 	
-	void DelegateHeadsetLogger(float a, float m, int t)
+	void DelegateHeadsetLogger(float att, float med, int type)
 	{
-		userAtt = a;
-		userMed = m;
-		networkView.RPC("UpdateUser",RPCMode.Server,serverID,userAtt,userMed,t);
+		userAtt = att;
+		userMed = med;
+		networkView.RPC("UpdateUser",RPCMode.Server,serverID,userAtt,userMed,type);
 	}
 }
