@@ -433,8 +433,8 @@ public class EEGCurveManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Polls every frame so that channelValue always holds the selected channel; dataType picks it, and
-    /// nothing shown changes it from 0 (raw).
+    /// Polls every frame so that channelValue always holds the selected channel's reading; dataType
+    /// picks the channel, and nothing shown changes it from 0 (raw).
     /// </summary>
     IEnumerator UpdataHeadsetData()
     {
